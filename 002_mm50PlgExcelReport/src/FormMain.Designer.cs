@@ -38,6 +38,7 @@ namespace mm50PlgExcelReport
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.imageList保存単位 = new System.Windows.Forms.ImageList(this.components);
             this.ucHelp2 = new mm50toolbox.ucHelp();
+            this.link編集 = new System.Windows.Forms.LinkLabel();
             this.comboファイル名 = new System.Windows.Forms.ComboBox();
             this.label8 = new System.Windows.Forms.Label();
             this.panelファイル名 = new System.Windows.Forms.Panel();
@@ -594,11 +595,23 @@ namespace mm50PlgExcelReport
             this.ucInfo1.Size = new System.Drawing.Size(48, 48);
             this.ucInfo1.TabIndex = 79;
             // 
+            // link編集
+            // 
+            this.link編集.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.link編集.AutoSize = true;
+            this.link編集.Location = new System.Drawing.Point(736, 104);
+            this.link編集.Name = "link編集";
+            this.link編集.TabIndex = 80;
+            this.link編集.TabStop = true;
+            this.link編集.Text = "編集";
+            this.link編集.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.link編集_LinkClicked);
+            // 
             // FormMain
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(784, 562);
             this.Controls.Add(this.ucInfo1);
+            this.Controls.Add(this.link編集);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.ck開発パネル);
             this.Controls.Add(this.grDebug);
@@ -688,5 +701,6 @@ namespace mm50PlgExcelReport
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label labelExcelVersion;
         private mm50toolbox.ucInfo ucInfo1;
+        private System.Windows.Forms.LinkLabel link編集;
     }
 }

@@ -338,8 +338,8 @@ namespace mm50simple {
                         xExecApp(@"optそのまま\optSmmsk.exe", "/S" + dn.id.ToString("000"), "そのまま集計ソフト");
                         break;
                     default:
-                        // Unknown titles throw. The "$" is literal text inside string.Format.
-                        throw new ApplicationException(string.Format("ソフト種別「${0}」が間違っています。", appTitle));
+                        // Unknown titles throw.
+                        throw new ApplicationException(string.Format("ソフト種別「{0}」が間違っています。", appTitle));
                 }
             }
 
@@ -357,7 +357,7 @@ namespace mm50simple {
                 // Based on the mm40 install folder, not the startup folder as in mm外部ファイル実行.
                 string path = xGetMM40FolderPath() + "\\" + appPath;
                 if (!System.IO.File.Exists(path)) {
-                    throw new ApplicationException(string.Format("${0}が見つかりません。（${1}）", title, path));
+                    throw new ApplicationException(string.Format("{0}が見つかりません。（{1}）", title, path));
                 }
                 System.Diagnostics.Process pro = System.Diagnostics.Process.Start(path, opt);
                 // Unlike doExecApp, pro is not null-checked, so a null return throws here.

@@ -56,6 +56,10 @@ public class ReportPluginTests {
         Assert.Equal("エクセル帳票はサポートソフトです。\n\nサポートライセンス番号を登録してください。", e.Message);
         Assert.Throws<NotSupportedException>(() => p.doExec(pa, 0));
         Assert.Equal("mmPlugin", p.GetType().Name);
+        // Through the base, as the host sees it: the library's own assembly attributes and a fixed version.
+        Assert.Equal("mm50simple", p.タイトル);
+        Assert.Equal("マルチマーカー ライブラリ", p.説明);
+        Assert.Equal("5.0.0.0", p.Version);
         Assert.Equal("エクセル帳票", p.GetType().GetProperty("タイトル").GetValue(p));
         Assert.Equal("", p.GetType().GetProperty("説明").GetValue(p));
         Assert.Equal("5.0.0.0", p.GetType().GetProperty("Version").GetValue(p));

@@ -253,10 +253,11 @@ static class RowsExtension {
 public class EnvironmentTests {
     const string regMm40 = @"SOFTWARE\PRIRORIO\マルチマーカーパーソナル版4.0\licence";
 
-    /// <summary>A small program at path that records its arguments into path + ".args".</summary>
+    /// <summary>A small program at path that records its arguments into path + ".args", then stays a moment
+    /// (the code waits for it to become idle, which fails on a program that has already exited).</summary>
     static void Recorder(string path) {
         Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllText(path, "#!/bin/sh\necho \"$@\" > \"$0.args\"\n");
+        File.WriteAllText(path, "#!/bin/sh\necho \"$@\" > \"$0.args\"\nsleep 2\n");
         System.Diagnostics.Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
     }
 

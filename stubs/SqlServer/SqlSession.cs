@@ -26,10 +26,9 @@ namespace SqlServerStandIn {
     }
 
     public sealed class SqlSession : IDisposable {
-        /// <summary>Writers are serialised: a session holds the gate for a writing batch, or for as long as it keeps a transaction open.</summary>
+        /// <summary>Writers are serialised: a session holds the gate for a writing batch.</summary>
         static readonly SemaphoreSlim Gate = new SemaphoreSlim(1, 1);
         bool holding;
-        bool fmtOnly;
         public readonly string Login;
         public readonly SqliteConnection Connection;
 
@@ -42,28 +41,9 @@ namespace SqlServerStandIn {
         }
 
         void Prepare() {
-            var c = Connection;
-            c.CreateFunction("getdate", () => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture), false);
-            c.CreateFunction("suser_sname", () => Login, true);
-            c.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant(), false);
-            c.CreateFunction("charindex", (string a, string b) => a == null || b == null ? (long?)null : b.IndexOf(a, StringComparison.OrdinalIgnoreCase) + 1, true);
-            c.CreateFunction("year", (string d) => ParseDate(d)?.Year, true);
-            c.CreateFunction("month", (string d) => ParseDate(d)?.Month, true);
-            c.CreateFunction("day", (string d) => ParseDate(d)?.Day, true);
-            const string xtype = "CASE type WHEN 'table' THEN 'U' WHEN 'view' THEN 'V' WHEN 'trigger' THEN 'TR' ELSE 'K' END";
-            Exec($@"CREATE TEMP VIEW IF NOT EXISTS sysobjects AS SELECT name COLLATE NOCASE AS name, rowid AS id, {xtype} AS xtype, {xtype} AS type, 1 AS uid
+            Exec(@"CREATE TEMP VIEW IF NOT EXISTS sysobjects AS SELECT name COLLATE NOCASE AS name
                       FROM main.sqlite_master WHERE type IN ('table','view','trigger') AND name NOT LIKE 'sqlite!_%' ESCAPE '!';
-                    CREATE TEMP VIEW IF NOT EXISTS sysindexes AS SELECT i.name COLLATE NOCASE AS name, t.rowid AS id, 1 AS indid
-                      FROM main.sqlite_master i LEFT JOIN main.sqlite_master t ON t.type = 'table' AND t.name = i.tbl_name WHERE i.type = 'index';
-                    CREATE TEMP VIEW IF NOT EXISTS sys_objects AS SELECT name, id AS object_id, xtype AS type, CASE xtype WHEN 'U' THEN 'USER_TABLE' WHEN 'V' THEN 'VIEW' ELSE 'OTHER' END AS type_desc FROM sysobjects;
-                    CREATE TEMP VIEW IF NOT EXISTS sys_tables AS SELECT name, object_id FROM sys_objects WHERE type = 'U';
-                    CREATE TEMP VIEW IF NOT EXISTS sys_views AS SELECT name, object_id FROM sys_objects WHERE type = 'V';
-                    CREATE TEMP VIEW IF NOT EXISTS sys_indexes AS SELECT name, id AS object_id FROM sysindexes;
-                    CREATE TEMP VIEW IF NOT EXISTS information_schema_tables AS SELECT 'multimarker' AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME,
-                      CASE xtype WHEN 'V' THEN 'VIEW' ELSE 'BASE TABLE' END AS TABLE_TYPE FROM sysobjects WHERE xtype IN ('U','V');
-                    CREATE TEMP VIEW IF NOT EXISTS information_schema_columns AS SELECT 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME,
-                      p.cid + 1 AS ORDINAL_POSITION, p.type AS DATA_TYPE, CASE p.""notnull"" WHEN 1 THEN 'NO' ELSE 'YES' END AS IS_NULLABLE
-                      FROM main.sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type IN ('table','view');");
+                    CREATE TEMP VIEW IF NOT EXISTS sysindexes AS SELECT name COLLATE NOCASE AS name FROM main.sqlite_master WHERE type = 'index';");
         }
 
         public void Exec(string sql) {
@@ -72,33 +52,18 @@ namespace SqlServerStandIn {
             cmd.ExecuteNonQuery();
         }
 
-        bool InTransaction => Connection.State == System.Data.ConnectionState.Open && SQLitePCL.raw.sqlite3_get_autocommit(Connection.Handle) == 0;
-
         void Enter() {
             if (holding) return;
-            if (!Gate.Wait(TimeSpan.FromSeconds(120))) throw new TimeoutException("Lock request time out period exceeded (another connection keeps a transaction open).");
+            if (!Gate.Wait(TimeSpan.FromSeconds(120))) throw new TimeoutException("Lock request time out period exceeded (another connection keeps writing).");
             holding = true;
         }
 
         void Leave() {
-            if (holding && !InTransaction) { holding = false; Gate.Release(); }
-        }
-
-        /// <summary>Connection reset (pool reuse): a transaction left open is rolled back.</summary>
-        public void Reset() {
-            fmtOnly = false;
-            if (InTransaction) { try { Exec("ROLLBACK"); } catch (SqliteException) { } }
-            Leave();
-        }
-
-        public void Transaction(string sql) {
-            Enter();
-            try { if (sql != "BEGIN" || !InTransaction) Exec(sql); } finally { Leave(); }
+            if (holding) { holding = false; Gate.Release(); }
         }
 
         public void Dispose() {
-            try { Reset(); } catch (Exception) { }
-            if (holding) { holding = false; Gate.Release(); }
+            Leave();
             Connection.Dispose();
         }
 
@@ -112,14 +77,12 @@ namespace SqlServerStandIn {
                     try { stmts.Add(SqlText.Translate(toks, Login)); } catch (InvalidOperationException e) { stmts.Add(new Stmt { Kind = StmtKind.Error, Sql = e.Message, Verb = "50000" }); }
                 }
                 // Readers go ahead (WAL); a batch that may write waits for the gate.
-                if (InTransaction || stmts.Any(x => x.Kind == StmtKind.AddDefault || (x.Kind == StmtKind.Sql && x.Verb != "SELECT"))) Enter();
+                if (stmts.Any(x => x.Kind == StmtKind.Sql && x.Verb != "SELECT")) Enter();
                 foreach (var st in stmts) {
                     if (Program.Verbose) Console.WriteLine($"  {st.Kind}: {st.Sql}");
                     switch (st.Kind) {
                         case StmtKind.Skip: res.Statements.Add(new StatementResult()); continue;
-                        case StmtKind.FmtOnly: fmtOnly = st.On; res.Statements.Add(new StatementResult()); continue;
                         case StmtKind.Error: res.Error = st.Sql; res.ErrorNumber = int.Parse(st.Verb); return res;
-                        case StmtKind.AddDefault: AddDefault(st); res.Statements.Add(new StatementResult()); continue;
                         case StmtKind.ProcList:
                             res.Statements.Add(new StatementResult {
                                 CurCmd = 0xC1, Count = 0,
@@ -128,7 +91,6 @@ namespace SqlServerStandIn {
                             });
                             continue;
                     }
-                    if (fmtOnly && st.Verb != "SELECT") { res.Statements.Add(new StatementResult()); continue; }
                     res.Statements.Add(Run(st, prms));
                 }
             } catch (Exception e) when (e is SqliteException || e is InvalidOperationException || e is TimeoutException || e is FormatException) {
@@ -137,35 +99,6 @@ namespace SqlServerStandIn {
                 Leave();
             }
             return res;
-        }
-
-        /// <summary>ALTER TABLE t ADD DEFAULT expr FOR col: SQLite allows changing a default by rewriting the stored CREATE TABLE text.</summary>
-        void AddDefault(Stmt st) {
-            using var cmd = Connection.CreateCommand();
-            cmd.CommandText = "SELECT name, sql FROM main.sqlite_master WHERE type = 'table' AND name = $t COLLATE NOCASE";
-            cmd.Parameters.AddWithValue("$t", st.Table);
-            string name = null, sql = null;
-            using (var r = cmd.ExecuteReader()) if (r.Read()) { name = r.GetString(0); sql = r.GetString(1); }
-            string changed = sql == null ? null : SqlText.AddColumnDefault(sql, st.Column, st.Sql);
-            if (changed == null) throw new InvalidOperationException($"Invalid column name '{st.Column}' or table '{st.Table}'.");
-            bool own = !InTransaction;
-            if (own) Exec("BEGIN");
-            try {
-                cmd.CommandText = "PRAGMA schema_version";
-                long v = (long)cmd.ExecuteScalar();
-                Exec("PRAGMA writable_schema = ON");
-                cmd.CommandText = "UPDATE main.sqlite_master SET sql = $s WHERE type = 'table' AND name = $t";
-                cmd.Parameters.Clear();
-                cmd.Parameters.AddWithValue("$s", changed);
-                cmd.Parameters.AddWithValue("$t", name);
-                cmd.ExecuteNonQuery();
-                Exec($"PRAGMA schema_version = {v + 1}");
-                Exec("PRAGMA writable_schema = OFF");
-                if (own) Exec("COMMIT");
-            } catch {
-                if (own) Exec("ROLLBACK");
-                throw;
-            }
         }
 
         StatementResult Run(Stmt st, Dictionary<string, object> prms) {
@@ -194,7 +127,6 @@ namespace SqlServerStandIn {
             r.Count = r.Rows.Count;
             r.CurCmd = 0xC1;
             r.Columns = Enumerable.Range(0, n).Select(i => Infer(names[i], decl[i], r.Rows, i)).ToList();
-            if (fmtOnly) { r.Rows.Clear(); r.Count = 0; }
             return r;
         }
 

@@ -12,22 +12,20 @@ namespace SqlServerStandIn {
         public TK K; public string T;
         public Tok(TK k, string t) { K = k; T = t; }
         public bool Is(string w) => K == TK.Word && string.Equals(T, w, StringComparison.OrdinalIgnoreCase);
-        public bool IsAny(params string[] ws) => ws.Any(Is);
         public bool P(string p) => K == TK.Punct && T == p;
         public bool IsName => K == TK.Word || K == TK.Quoted;
         public string Name => K == TK.Quoted ? T.Substring(1, T.Length - 2).Replace("]]", "]").Replace("\"\"", "\"") : T;
         public override string ToString() => T;
     }
 
-    public enum StmtKind { Sql, Skip, FmtOnly, ProcList, Error, AddDefault }
+    public enum StmtKind { Sql, Skip, ProcList, Error }
 
     public sealed class Stmt {
-        public StmtKind Kind; public string Sql; public string Verb = ""; public bool On; public string Table, Column;
+        public StmtKind Kind; public string Sql; public string Verb = "";
     }
 
     public static class SqlText {
         public const string NowExpr = "strftime('%Y-%m-%d %H:%M:%f','now','localtime')";
-        const string UtcNowExpr = "strftime('%Y-%m-%d %H:%M:%f','now')";
 
         static bool WordStart(char c) => char.IsLetter(c) || c == '_' || c == '#' || c > 0x7F;
         static bool WordChar(char c) => WordStart(c) || char.IsDigit(c) || c == '$';
@@ -73,7 +71,7 @@ namespace SqlServerStandIn {
                     r.Add(new Tok(TK.Word, s.Substring(st, i - st)));
                 } else {
                     string two = i + 1 < n ? s.Substring(i, 2) : "";
-                    if (two == "<>" || two == "!=" || two == ">=" || two == "<=" || two == "||" || two == "==" || two == "!<" || two == "!>") i += 2; else i++;
+                    if (two == "<>" || two == "!=" || two == ">=" || two == "<=" || two == "||" || two == "==") i += 2; else i++;
                     r.Add(new Tok(TK.Punct, s.Substring(st, i - st)));
                 }
             }
@@ -95,39 +93,17 @@ namespace SqlServerStandIn {
             return parts.Where(p => !string.IsNullOrWhiteSpace(p));
         }
 
-        static readonly string[] StartWords = { "INSERT", "UPDATE", "DELETE", "CREATE", "DROP", "ALTER", "EXEC", "EXECUTE", "TRUNCATE", "USE", "PRINT", "DECLARE", "GO", "BEGIN", "COMMIT", "ROLLBACK", "SELECT", "SET" };
-
-        /// <summary>
-        /// Splits a batch into statements (comments and white space dropped): at ';' and, as T-SQL
-        /// allows, before a keyword that starts a new statement.
-        /// </summary>
+        /// <summary>Splits a batch into statements at ';' (comments and white space dropped).</summary>
         public static List<List<Tok>> Split(List<Tok> all) {
             var res = new List<List<Tok>>();
             var cur = new List<Tok>();
-            int depth = 0; bool sawSelect = false, sawSet = false, sawValues = false;
-            void End() { if (cur.Count > 0) res.Add(cur); cur = new List<Tok>(); sawSelect = sawSet = sawValues = false; }
+            int depth = 0;
+            void End() { if (cur.Count > 0) res.Add(cur); cur = new List<Tok>(); }
             foreach (var t in all) {
                 if (t.K == TK.Ws || t.K == TK.Comment) continue;
                 if (t.P("(")) depth++;
                 if (t.P(")")) depth--;
                 if (depth == 0 && t.P(";")) { End(); continue; }
-                if (depth == 0 && cur.Count > 0 && t.K == TK.Word && StartWords.Any(t.Is)) {
-                    string first = cur[0].T.ToUpperInvariant();
-                    var prev = cur[cur.Count - 1];
-                    bool split = true;
-                    string w = t.T.ToUpperInvariant();
-                    if (prev.IsAny("ON", "FOR", "AFTER", "OF", "UNION", "ALL", "EXCEPT", "INTERSECT", "AS", "DELETE", "UPDATE") || prev.P(",")) split = false;
-                    else if (first == "CREATE" && cur.Any(x => x.Is("TRIGGER") || x.Is("PROCEDURE") || x.Is("PROC") || x.Is("FUNCTION"))) split = false;
-                    else if (w == "SELECT") {
-                        if ((first == "INSERT" && !sawSelect && !sawValues) || (first == "CREATE" && !sawSelect) || (first == "WITH" && !sawSelect)) split = false;
-                    } else if (w == "SET") {
-                        if (first == "UPDATE" && !sawSet) split = false;
-                    } else if (first == "WITH" && !sawSelect && (w == "INSERT" || w == "UPDATE" || w == "DELETE")) split = false;
-                    if (split) End();
-                }
-                if (depth == 0 && t.Is("SELECT")) sawSelect = true;
-                if (depth == 0 && t.Is("SET")) sawSet = true;
-                if (depth == 0 && t.Is("VALUES")) sawValues = true;
                 cur.Add(t);
             }
             End();
@@ -143,30 +119,6 @@ namespace SqlServerStandIn {
             return t.Count - 1;
         }
 
-        /// <summary>Adds DEFAULT expr to one column definition of a CREATE TABLE text; null when the column is not found.</summary>
-        public static string AddColumnDefault(string createSql, string column, string expr) {
-            var t = Tokenize(createSql);
-            int depth = 0; bool atStart = false;
-            for (int i = 0; i < t.Count; i++) {
-                if (t[i].K == TK.Ws || t[i].K == TK.Comment) continue;
-                if (t[i].P("(")) { if (++depth == 1) { atStart = true; continue; } }
-                if (t[i].P(")")) depth--;
-                if (depth == 1 && t[i].P(",")) { atStart = true; continue; }
-                if (depth == 1 && atStart) {
-                    atStart = false;
-                    if (!t[i].IsName || !string.Equals(t[i].Name, column, StringComparison.OrdinalIgnoreCase)) continue;
-                    int d = 0, k = i + 1;
-                    for (; k < t.Count; k++) {
-                        if (t[k].P("(")) d++;
-                        else if (t[k].P(")")) { if (d == 0) break; d--; } else if (d == 0 && t[k].P(",")) break;
-                    }
-                    t.Insert(k, new Tok(TK.Word, " DEFAULT " + expr + " "));
-                    return string.Concat(t.Select(x => x.T));
-                }
-            }
-            return null;
-        }
-
         public static string Join(IEnumerable<Tok> ts) => string.Join(" ", ts.Select(x => x.T));
         static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
 
@@ -175,21 +127,12 @@ namespace SqlServerStandIn {
             if (t.Count == 0) return new Stmt { Kind = StmtKind.Skip };
             string k0 = t[0].K == TK.Word ? t[0].T.ToUpperInvariant() : "";
             if (k0 == "EXEC" || k0 == "EXECUTE") { t = t.Skip(1).ToList(); k0 = t.Count > 0 ? t[0].Name.ToUpperInvariant() : ""; }
-            if (k0 == "SET") {
-                if (t.Count > 1 && t[1].K == TK.Param) return Err("T-SQL variables are not supported by this SQL Server stand-in");
-                if (t.Count > 1 && t[1].Is("FMTONLY")) return new Stmt { Kind = StmtKind.FmtOnly, On = t.Count > 2 && t[2].Is("ON") };
-                return new Stmt { Kind = StmtKind.Skip };
-            }
-            if (k0 == "USE" || k0 == "PRINT" || k0 == "GO") return new Stmt { Kind = StmtKind.Skip };
-            if (k0 == "DECLARE") return Err("T-SQL variables are not supported by this SQL Server stand-in");
             if (k0.StartsWith("SP_")) {
                 if (k0 == "SP_STORED_PROCEDURES") return new Stmt { Kind = StmtKind.ProcList };
                 if (k0 == "SP_RESET_CONNECTION") return new Stmt { Kind = StmtKind.Skip };
                 return new Stmt { Kind = StmtKind.Error, Verb = "2812", Sql = $"Could not find stored procedure '{t[0].Name}'." };
             }
-            if (k0 == "BEGIN" && t.Count > 1 && t[1].IsAny("TRAN", "TRANSACTION")) return new Stmt { Sql = "BEGIN", Verb = "BEGIN" };
-            if (k0 == "COMMIT" || k0 == "ROLLBACK") return new Stmt { Sql = k0, Verb = k0 };
-            bool create = k0 == "CREATE" || k0 == "ALTER";
+            bool create = k0 == "CREATE";
             bool createTable = create && t.Count > 1 && t[1].Is("TABLE");
 
             var o = new List<Tok>();
@@ -197,95 +140,16 @@ namespace SqlServerStandIn {
                 var x = t[i];
                 Tok Next(int k) => i + k < t.Count ? t[i + k] : new Tok(TK.Ws, "");
                 bool emptyCall = Next(1).P("(") && Next(2).P(")");
-                if ((x.Is("dbo") || (x.K == TK.Quoted && x.Name.Equals("dbo", StringComparison.OrdinalIgnoreCase))) && Next(1).P(".")) {
-                    if (o.Count >= 2 && o[o.Count - 1].P(".") && o[o.Count - 2].IsName) o.RemoveRange(o.Count - 2, 2);
-                    i++; continue;
-                }
-                if ((x.Is("sys") || x.Is("INFORMATION_SCHEMA")) && Next(1).P(".") && Next(2).IsName) {
-                    o.Add(new Tok(TK.Word, x.T.ToLowerInvariant() + "_" + Next(2).Name.ToLowerInvariant())); i += 2; continue;
-                }
-                if ((x.IsAny("getdate", "sysdatetime") && emptyCall) || x.Is("current_timestamp")) {
-                    o.Add(new Tok(TK.Word, "(" + NowExpr + ")")); if (!x.Is("current_timestamp")) i += 2; continue;
-                }
-                if (x.IsAny("getutcdate", "sysutcdatetime") && emptyCall) { o.Add(new Tok(TK.Word, "(" + UtcNowExpr + ")")); i += 2; continue; }
-                if (x.IsAny("system_user", "current_user", "session_user", "user")
-                    && !Next(1).P(".") && !(o.Count > 0 && o[o.Count - 1].P("."))) { o.Add(new Tok(TK.Str, Lit(login))); continue; }
-                if (x.IsAny("suser_sname", "suser_name", "user_name", "original_login") && emptyCall) { o.Add(new Tok(TK.Str, Lit(login))); i += 2; continue; }
-                if (x.Is("scope_identity") && emptyCall) { o.Add(new Tok(TK.Word, "last_insert_rowid()")); i += 2; continue; }
-                if (x.K == TK.Param && x.T == "@@identity") { o.Add(new Tok(TK.Word, "last_insert_rowid()")); continue; }
-                if (x.K == TK.Param && x.T == "@@rowcount") { o.Add(new Tok(TK.Word, "changes()")); continue; }
-                if (x.K == TK.Param && x.T == "@@version") { o.Add(new Tok(TK.Str, "'Microsoft SQL Server 2019 (stand-in on SQLite)'")); continue; }
-                if (x.Is("isnull") && Next(1).P("(")) { o.Add(new Tok(TK.Word, "ifnull")); continue; }
-                if (x.Is("len") && Next(1).P("(")) { o.Add(new Tok(TK.Word, "length")); continue; }
+                if (x.Is("getdate") && emptyCall) { o.Add(new Tok(TK.Word, "(" + NowExpr + ")")); i += 2; continue; }
+                if (x.Is("system_user")) { o.Add(new Tok(TK.Str, Lit(login))); continue; }
+                if (x.Is("suser_sname") && emptyCall) { o.Add(new Tok(TK.Str, Lit(login))); i += 2; continue; }
                 if (x.Is("substring") && Next(1).P("(")) { o.Add(new Tok(TK.Word, "substr")); continue; }
-                if (x.Is("COLLATE") && Next(1).IsName) {
-                    if (Next(1).IsAny("BINARY", "NOCASE", "RTRIM")) o.Add(x); else i++;
-                    continue;
-                }
-                if (x.Is("WITH") && Next(1).P("(")) {
-                    int c = Close(t, i + 1);
-                    if (!t.Skip(i).Take(c - i).Any(y => y.Is("SELECT"))) { i = c; continue; }
-                }
-                if (x.P("+") && ((o.Count > 0 && o[o.Count - 1].K == TK.Str) || Next(1).K == TK.Str)) { o.Add(new Tok(TK.Punct, "||")); continue; }
-                if (x.P("!<")) { o.Add(new Tok(TK.Punct, ">=")); continue; }
-                if (x.P("!>")) { o.Add(new Tok(TK.Punct, "<=")); continue; }
-                if (create) {
-                    if (x.IsAny("CLUSTERED", "NONCLUSTERED", "ROWGUIDCOL", "SCHEMABINDING") && !Next(1).P(",")) continue;
-                    if (x.Is("WITH") && Next(1).Is("SCHEMABINDING")) { i++; continue; }
-                    if ((x.Is("ON") || x.IsAny("TEXTIMAGE_ON", "FILESTREAM_ON")) && Next(1).IsName && Next(1).Name.Equals("PRIMARY", StringComparison.OrdinalIgnoreCase)) { i++; continue; }
-                    if (x.P("(") && Next(1).Is("max") && Next(2).P(")")) { i += 2; continue; }
-                    if (x.Is("NOT") && Next(1).Is("FOR") && Next(2).Is("REPLICATION")) { i += 2; continue; }
-                    if (x.Is("INCLUDE") && Next(1).P("(")) { i = Close(t, i + 1); continue; }
-                }
+                if (create && x.P("(") && Next(1).Is("max") && Next(2).P(")")) { i += 2; continue; }
                 o.Add(x);
             }
-            if (k0 == "ALTER" && o.Count > 3 && o[1].Is("TABLE")) {
-                int def = o.FindIndex(x => x.Is("DEFAULT")), forAt = o.FindLastIndex(x => x.Is("FOR"));
-                if (def > 0 && forAt > def && forAt + 1 < o.Count)
-                    return new Stmt { Kind = StmtKind.AddDefault, Sql = Join(o.Skip(def + 1).Take(forAt - def - 1)), Table = o[2].Name, Column = o[forAt + 1].Name };
-                if (o.Any(x => x.IsAny("FOREIGN", "PRIMARY", "UNIQUE", "CHECK", "NOCHECK"))) {
-                    Console.Error.WriteLine("note: ALTER TABLE constraint ignored: " + Join(o));
-                    return new Stmt { Kind = StmtKind.Skip };
-                }
-            }
-            o = RewriteTop(o);
             if (createTable) o = RewriteIdentity(o);
             if (k0 == "UPDATE") o = RewriteUpdateFrom(o);
-            if (k0 == "DELETE") o = RewriteDeleteFrom(o);
-            if (k0 == "DROP" && o.Count > 2 && o[1].Is("INDEX")) {
-                int on = o.FindIndex(y => y.Is("ON"));
-                if (on > 0) o = o.Take(on).ToList();
-                else if (o.Count >= 5 && o[3].P(".")) o = new List<Tok> { o[0], o[1], o[4] };
-            }
-            string verb = k0;
-            if (k0 == "WITH") verb = o.FirstOrDefault(y => y.IsAny("INSERT", "UPDATE", "DELETE"))?.T.ToUpperInvariant() ?? "SELECT";
-            return new Stmt { Kind = StmtKind.Sql, Sql = Join(o), Verb = verb };
-        }
-
-        static Stmt Err(string m) => new Stmt { Kind = StmtKind.Error, Sql = m, Verb = "50000" };
-
-        /// <summary>SELECT [DISTINCT] TOP n ... becomes SELECT ... LIMIT n at the end of that select.</summary>
-        static List<Tok> RewriteTop(List<Tok> t) {
-            for (int i = 0; i < t.Count; i++) {
-                if (!t[i].Is("SELECT")) continue;
-                int j = i + 1;
-                if (j < t.Count && t[j].IsAny("DISTINCT", "ALL")) j++;
-                if (j >= t.Count || !t[j].Is("TOP")) continue;
-                int end = j + 1; string n;
-                if (end < t.Count && t[end].P("(")) { int c = Close(t, end); n = Join(t.Skip(end + 1).Take(c - end - 1)); end = c + 1; } else { n = t[end].T; end++; }
-                bool percent = end < t.Count && t[end].Is("PERCENT");
-                if (percent) end++;
-                if (end + 1 < t.Count && t[end].Is("WITH") && t[end + 1].Is("TIES")) end += 2;
-                t.RemoveRange(j, end - j);
-                if (percent) continue;
-                int d = 0, k = j;
-                for (; k < t.Count; k++) {
-                    if (t[k].P("(")) d++;
-                    else if (t[k].P(")")) { if (d == 0) break; d--; }
-                }
-                t.InsertRange(k, new[] { new Tok(TK.Word, "LIMIT"), new Tok(TK.Word, "(" + n + ")") });
-            }
-            return t;
+            return new Stmt { Kind = StmtKind.Sql, Sql = Join(o), Verb = k0 };
         }
 
         /// <summary>[int] IDENTITY(1,1) becomes INTEGER PRIMARY KEY AUTOINCREMENT; other primary keys become UNIQUE.</summary>
@@ -382,21 +246,6 @@ namespace SqlServerStandIn {
             }
             string sql = $"UPDATE {table} AS __mmu SET {string.Join(", ", sets)} WHERE __mmu.rowid IN (SELECT {refName}.rowid FROM {f}" +
                 (whereTs.Count > 0 ? " WHERE " + Join(whereTs) : "") + ")";
-            return new List<Tok> { new Tok(TK.Word, sql) };
-        }
-
-        /// <summary>DELETE [FROM] t FROM t x JOIN ... WHERE w becomes DELETE FROM t WHERE rowid IN (SELECT x.rowid ...).</summary>
-        static List<Tok> RewriteDeleteFrom(List<Tok> t) {
-            int i = 1;
-            if (i < t.Count && t[i].Is("FROM")) i++;
-            int from = TopIndex(t, i, "FROM");
-            if (from < 0) return t;
-            int where = TopIndex(t, from, "WHERE");
-            var fromTs = t.Skip(from + 1).Take((where < 0 ? t.Count : where) - from - 1).ToList();
-            var (table, refName) = FindRef(fromTs, t[from - 1].T);
-            if (table == null) throw new InvalidOperationException("DELETE ... FROM: the target is not found in the FROM clause");
-            string sql = $"DELETE FROM {table} WHERE rowid IN (SELECT {refName}.rowid FROM {Join(fromTs)}" +
-                (where < 0 ? "" : " WHERE " + Join(t.Skip(where + 1))) + ")";
             return new List<Tok> { new Tok(TK.Word, sql) };
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server: a small replacement that speaks TDS and keeps data in SQLite.
 // This file: the TDS 7.x protocol of one client connection (PRELOGIN, LOGIN7, SQL batch,
-// RPC sp_executesql, attention, transaction manager requests) and the response tokens.
+// RPC sp_executesql, attention) and the response tokens.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -127,9 +127,8 @@ namespace SqlServerStandIn {
                     client.NoDelay = true;
                     ns = client.GetStream();
                     while (true) {
-                        var (type, status, data) = ReadMessage();
+                        var (type, _, data) = ReadMessage();
                         if (data == null) break;
-                        if ((status & 0x18) != 0) session?.Reset();
                         Handle(type, data);
                     }
                 }
@@ -209,7 +208,6 @@ namespace SqlServerStandIn {
                     break;
                 }
                 case 0x06: o.Done(0xFD, 0x20, 0, 0); break;
-                case 0x0E: TransactionRequest(data, o); break;
                 default:
                     o.Message(true, 50000, 16, $"TDS message type {type} is not supported by this SQL Server stand-in.");
                     o.Done(0xFD, 0x02, 0, 0);
@@ -334,7 +332,7 @@ namespace SqlServerStandIn {
                     string sql = prms.Count > 0 ? prms[0].value as string ?? "" : "";
                     if (Program.Verbose) Console.WriteLine("rpc: " + sql + " | " + string.Join(", ", dict.Select(kv => kv.Key + "=" + (kv.Value ?? "NULL"))));
                     r = session.ExecuteBatch(sql, dict);
-                } else if (pn == "sp_reset_connection") { session.Reset(); r = new BatchResult(); }
+                } else if (pn == "sp_reset_connection") r = new BatchResult();
                 else r = session.ExecuteBatch("exec " + (proc ?? "proc" + procId), null);
                 WriteResult(o, r, true);
                 o.B(0x79); o.I32(0);
@@ -433,37 +431,6 @@ namespace SqlServerStandIn {
             for (int i = len - 1; i >= 0; i--) v = (v << 8) | r[i];
             for (int s = scale; s < 7; s++) v *= 10;
             return v;
-        }
-
-        // ---- transaction manager requests (SqlConnection.BeginTransaction) ----
-        void TransactionRequest(byte[] d, TdsOut o) {
-            int p = SkipHeaders(d);
-            int req = BitConverter.ToUInt16(d, p); p += 2;
-            byte[] id = BitConverter.GetBytes(1L + GetHashCode());
-            try {
-                switch (req) {
-                    case 5: session.Transaction("BEGIN"); o.EnvBytes(8, id, new byte[0]); break;
-                    case 7: case 8: {
-                        int nl = d[p++]; string name = Encoding.Unicode.GetString(d, p, nl * 2); p += nl * 2;
-                        bool begin = p < d.Length && (d[p] & 1) != 0;
-                        if (req == 8 && name != "") { session.Transaction("ROLLBACK TO \"" + name + "\""); break; }
-                        session.Transaction(req == 7 ? "COMMIT" : "ROLLBACK");
-                        o.EnvBytes(req == 7 ? 9 : 10, new byte[0], id);
-                        if (begin) { session.Transaction("BEGIN"); o.EnvBytes(8, id, new byte[0]); }
-                        break;
-                    }
-                    case 9: {
-                        int nl = d[p++]; string name = Encoding.Unicode.GetString(d, p, nl * 2);
-                        session.Transaction("SAVEPOINT \"" + name + "\"");
-                        break;
-                    }
-                    default: break;
-                }
-                o.Done(0xFD, 0, 0, 0);
-            } catch (Exception e) when (e is Microsoft.Data.Sqlite.SqliteException || e is TimeoutException) {
-                o.Message(true, 50000, 16, e.Message);
-                o.Done(0xFD, 0x02, 0, 0);
-            }
         }
     }
 }

@@ -8,25 +8,12 @@ using System.Text.RegularExpressions;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public enum XlFixedFormatType { xlTypePDF = 0, xlTypeXPS = 1 }
-    public enum XlFixedFormatQuality { xlQualityStandard = 0, xlQualityMinimum = 1 }
-    public enum XlFileFormat
-    {
-        xlCSV = 6, xlTemplate = 17, xlExcel12 = 50, xlOpenXMLWorkbook = 51, xlWorkbookDefault = 51,
-        xlOpenXMLWorkbookMacroEnabled = 52, xlOpenXMLTemplateMacroEnabled = 53, xlOpenXMLTemplate = 54,
-        xlExcel8 = 56, xlWorkbookNormal = -4143,
-    }
-    public enum XlMousePointer { xlDefault = -4143, xlNorthwestArrow = 1, xlWait = 2, xlIBeam = 3 }
-    public enum XlFormatConditionType { xlCellValue = 1, xlExpression = 2 }
-    public enum XlCellType
-    {
-        xlCellTypeConstants = 2, xlCellTypeBlanks = 4, xlCellTypeLastCell = 11, xlCellTypeVisible = 12,
-        xlCellTypeFormulas = -4123, xlCellTypeComments = -4144, xlCellTypeAllFormatConditions = -4172,
-        xlCellTypeSameFormatConditions = -4173, xlCellTypeAllValidation = -4174, xlCellTypeSameValidation = -4175,
-    }
-    public enum XlPattern { xlPatternAutomatic = -4105, xlPatternNone = -4142, xlPatternSolid = 1 }
-    public enum XlSaveAsAccessMode { xlNoChange = 1, xlShared = 2, xlExclusive = 3 }
-    public enum XlReferenceStyle { xlA1 = 1, xlR1C1 = -4150 }
+    public enum XlFixedFormatType { xlTypeXPS = 1 }
+    public enum XlFixedFormatQuality { xlQualityStandard = 0 }
+    public enum XlFileFormat { xlOpenXMLWorkbook = 51, xlOpenXMLTemplate = 54 }
+    public enum XlMousePointer { xlDefault = -4143, xlWait = 2 }
+    public enum XlFormatConditionType { xlExpression = 2 }
+    public enum XlCellType { xlCellTypeAllFormatConditions = -4172 }
 
     /// <summary>A rectangular block of cells, 1-based and inclusive.</summary>
     internal struct Rect
@@ -73,31 +60,19 @@ namespace Microsoft.Office.Interop.Excel
 
         internal static string Address(Rect a, bool absRow = true, bool absCol = true)
         {
-            string ar = absRow ? "$" : "", ac = absCol ? "$" : "";
-            if (a.R1 == 1 && a.R2 == Rect.MaxRow && !(a.C1 == 1 && a.C2 == Rect.MaxCol))
-                return ac + ColName(a.C1) + ":" + ac + ColName(a.C2);
-            if (a.C1 == 1 && a.C2 == Rect.MaxCol)
-                return ar + a.R1 + ":" + ar + a.R2;
             string s = Cell(a.R1, a.C1, absRow, absCol);
             return a.Rows == 1 && a.Cols == 1 ? s : s + ":" + Cell(a.R2, a.C2, absRow, absCol);
         }
 
         static readonly Regex CellRx = new Regex(@"^\$?([A-Za-z]{1,3})\$?([0-9]{1,7})$");
-        static readonly Regex ColRx = new Regex(@"^\$?([A-Za-z]{1,3})$");
-        static readonly Regex RowRx = new Regex(@"^\$?([0-9]{1,7})$");
 
-        /// <summary>Parses "A1", "$A$1:$C$3", "A:C" or "1:3"; false if it is not an address.</summary>
+        /// <summary>Parses "A1" or "$A$1:$C$3"; false if it is not an address.</summary>
         internal static bool TryParseArea(string s, out Rect rect)
         {
             rect = default(Rect);
             string[] p = s.Trim().Split(':');
             if (p.Length == 1 && TryCell(p[0], out int r, out int c)) { rect = new Rect(r, c, r, c); return true; }
-            if (p.Length != 2) return false;
-            if (TryCell(p[0], out int r1, out int c1) && TryCell(p[1], out int r2, out int c2)) { rect = new Rect(r1, c1, r2, c2); return true; }
-            Match m1 = ColRx.Match(p[0]), m2 = ColRx.Match(p[1]);
-            if (m1.Success && m2.Success) { rect = new Rect(1, ColNumber(m1.Groups[1].Value), Rect.MaxRow, ColNumber(m2.Groups[1].Value)); return true; }
-            m1 = RowRx.Match(p[0]); m2 = RowRx.Match(p[1]);
-            if (m1.Success && m2.Success) { rect = new Rect(int.Parse(m1.Groups[1].Value), 1, int.Parse(m2.Groups[1].Value), Rect.MaxCol); return true; }
+            if (p.Length == 2 && TryCell(p[0], out int r1, out int c1) && TryCell(p[1], out int r2, out int c2)) { rect = new Rect(r1, c1, r2, c2); return true; }
             return false;
         }
 
@@ -110,28 +85,12 @@ namespace Microsoft.Office.Interop.Excel
             return r >= 1 && r <= Rect.MaxRow && c >= 1 && c <= Rect.MaxCol;
         }
 
-        /// <summary>Sheet name as it appears before "!" in references: quoted when it is not a plain word.</summary>
-        internal static string QuoteSheet(string name)
-        {
-            bool plain = Regex.IsMatch(name, @"^[\p{L}_][\p{L}\p{N}_.]*$") && !TryCell(name, out _, out _);
-            return plain ? name : "'" + name.Replace("'", "''") + "'";
-        }
-
-        /// <summary>Splits "Sheet!A1" / "'My sheet'!A1" into sheet (null if none) and the rest.</summary>
+        /// <summary>Splits "Sheet!A1" into sheet (null if none) and the rest. Sheet names are plain words here, never quoted.</summary>
         internal static string SplitSheet(string reference, out string rest)
         {
-            int bang = -1; bool inQuote = false;
-            for (int i = 0; i < reference.Length; i++)
-            {
-                if (reference[i] == '\'') inQuote = !inQuote;
-                else if (reference[i] == '!' && !inQuote) bang = i;
-            }
-            if (bang < 0) { rest = reference; return null; }
+            int bang = reference.LastIndexOf('!');
             rest = reference.Substring(bang + 1);
-            string sheet = reference.Substring(0, bang);
-            if (sheet.Length >= 2 && sheet[0] == '\'' && sheet[sheet.Length - 1] == '\'')
-                sheet = sheet.Substring(1, sheet.Length - 2).Replace("''", "'");
-            return sheet;
+            return bang < 0 ? null : reference.Substring(0, bang);
         }
 
         /// <summary>Normalises what the code stores into a cell: numbers become double, DBNull/"" empty.</summary>
@@ -143,7 +102,6 @@ namespace Microsoft.Office.Interop.Excel
                 case string s: return s.Length == 0 ? null : s;
                 case bool _: case DateTime _: case double _: return v;
                 case int _: case long _: case short _: case byte _: case float _: case decimal _:
-                case uint _: case ulong _: case ushort _: case sbyte _:
                     return Convert.ToDouble(v, CultureInfo.InvariantCulture);
                 default: return v.ToString();
             }

@@ -1,7 +1,7 @@
 // Stand-in for Microsoft Excel's interop assembly (not Excel itself): in-memory workbook model, no formula evaluation.
 // This file: reads and writes workbooks in the plainest OOXML form (ZipArchive + XLinq): sheets, inline strings and
 // numbers, formulas, defined names (incl. sheet-level via localSheetId), merged cells, fills, number formats and
-// expression/cell-value conditional formats. Reading also accepts shared strings and simple styles of real Excel files.
+// expression conditional formats. Reading takes the files the stand-in writes (and shared strings), not real Excel's extras.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,11 +22,6 @@ namespace Microsoft.Office.Interop.Excel
         const string RelBase = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/";
         const string SheetType = "application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml";
         const string StylesType = "application/vnd.openxmlformats-officedocument.spreadsheetml.styles+xml";
-        static readonly string[] BuiltinNames = { "Print_Area", "Print_Titles", "_FilterDatabase", "Criteria", "Extract", "Database" };
-        static readonly Dictionary<int, string> BuiltinFormats = new Dictionary<int, string>
-        {
-            { 1, "0" }, { 2, "0.00" }, { 3, "#,##0" }, { 4, "#,##0.00" }, { 9, "0%" }, { 10, "0.00%" }, { 14, "yyyy/m/d" }, { 49, "@" },
-        };
         static string Num(double d) => d.ToString("R", CultureInfo.InvariantCulture);
 
         // ---------------- save ----------------
@@ -91,14 +86,9 @@ namespace Microsoft.Office.Interop.Excel
         {
             var styles = new Styles();
             var sheetDocs = wb.sheets.Select(ws => SheetXml(ws, styles)).ToList();
-            string mainType;
-            switch (format)
-            {
-                case XlFileFormat.xlOpenXMLTemplate: mainType = "application/vnd.openxmlformats-officedocument.spreadsheetml.template.main+xml"; break;
-                case XlFileFormat.xlOpenXMLTemplateMacroEnabled: mainType = "application/vnd.ms-excel.template.macroEnabled.main+xml"; break;
-                case XlFileFormat.xlOpenXMLWorkbookMacroEnabled: mainType = "application/vnd.ms-excel.sheet.macroEnabled.main+xml"; break;
-                default: mainType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml"; break;
-            }
+            string mainType = format == XlFileFormat.xlOpenXMLTemplate
+                ? "application/vnd.openxmlformats-officedocument.spreadsheetml.template.main+xml"
+                : "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml";
             var types = new XElement(CT + "Types",
                 new XElement(CT + "Default", new XAttribute("Extension", "rels"), new XAttribute("ContentType", "application/vnd.openxmlformats-package.relationships+xml")),
                 new XElement(CT + "Default", new XAttribute("Extension", "xml"), new XAttribute("ContentType", "application/xml")),
@@ -109,11 +99,8 @@ namespace Microsoft.Office.Interop.Excel
             var wbRels = new XElement(PR + "Relationships",
                 sheetDocs.Select((d, i) => Rel("rId" + (i + 1), "worksheet", "worksheets/sheet" + (i + 1) + ".xml")),
                 Rel("rId" + (sheetDocs.Count + 1), "styles", "styles.xml"));
-            var definedNames = wb.names.Select(n => new XElement(M + "definedName",
-                new XAttribute("name", (BuiltinNames.Contains(n.Bare) ? "_xlnm." : "") + n.Bare),
-                n.Scope == null ? null : new XAttribute("localSheetId", wb.sheets.IndexOf(n.Scope)),
-                n.Visible ? null : new XAttribute("hidden", 1),
-                n.RefersTo.StartsWith("=") ? n.RefersTo.Substring(1) : n.RefersTo)).ToList();
+            var definedNames = wb.names.Select(n => new XElement(M + "definedName", new XAttribute("name", n.Bare),
+                n.Scope == null ? null : new XAttribute("localSheetId", wb.sheets.IndexOf(n.Scope)), n.RefersTo.Substring(1))).ToList();
             var workbook = new XElement(M + "workbook", new XAttribute(XNamespace.Xmlns + "r", R),
                 new XElement(M + "bookViews", new XElement(M + "workbookView", new XAttribute("activeTab", Math.Max(0, wb.sheets.IndexOf(wb.ActiveSheet))))),
                 new XElement(M + "sheets", wb.sheets.Select((ws, i) => new XElement(M + "sheet",
@@ -131,8 +118,6 @@ namespace Microsoft.Office.Interop.Excel
                 Put(zip, "xl/styles.xml", styles.ToXml());
                 for (int i = 0; i < sheetDocs.Count; i++) Put(zip, "xl/worksheets/sheet" + (i + 1) + ".xml", sheetDocs[i]);
             }
-            string dir = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
             File.WriteAllBytes(path, buffer.ToArray());
         }
 
@@ -155,13 +140,13 @@ namespace Microsoft.Office.Interop.Excel
             var rules = new List<XElement>();
             foreach (var fc in ws.conditions)
             {
-                var where = fc.AppliesTo.Areas;
+                var where = fc.AppliesTo;
                 if (where.Count == 0) continue;
                 styles.Dxfs.Add(fc.fill.IsFilled ? Xl.ToArgb(fc.fill.Color) : null);
                 rules.Add(new XElement(M + "conditionalFormatting", new XAttribute("sqref", string.Join(" ", where.Select(a => Xl.Address(a, false, false)))),
                     new XElement(M + "cfRule", new XAttribute("type", "expression"), new XAttribute("dxfId", styles.Dxfs.Count - 1),
                         new XAttribute("priority", rules.Count + 1), fc.StopIfTrue ? new XAttribute("stopIfTrue", 1) : null,
-                        new[] { fc.Formula1, fc.Formula2 }.Where(f => f != null).Select(f => new XElement(M + "formula", f.Substring(1))))));
+                        new XElement(M + "formula", fc.Formula1.Substring(1)))));
             }
             return new XDocument(new XElement(M + "worksheet", new XAttribute(XNamespace.Xmlns + "r", R),
                 new XElement(M + "sheetData", rows),
@@ -178,11 +163,9 @@ namespace Microsoft.Office.Interop.Excel
             switch (cd.Value)
             {
                 case null: break;
-                case string str when cd.Formula == null:
+                case string str:
                     e.Add(new XAttribute("t", "inlineStr"), new XElement(M + "is", new XElement(M + "t", new XAttribute(XNamespace.Xml + "space", "preserve"), str)));
                     break;
-                case string str:
-                    e.Add(new XAttribute("t", "str"), new XElement(M + "v", str)); break;
                 case bool b:
                     e.Add(new XAttribute("t", "b"), new XElement(M + "v", b ? 1 : 0)); break;
                 case DateTime d:
@@ -201,77 +184,42 @@ namespace Microsoft.Office.Interop.Excel
             {
                 XDocument Doc(string name)
                 {
-                    var entry = zip.Entries.FirstOrDefault(x => string.Equals(x.FullName, name, StringComparison.OrdinalIgnoreCase));
-                    if (entry == null) return null;
-                    using (var st = entry.Open()) return XDocument.Load(st);
-                }
-                Dictionary<string, (string type, string target)> Rels(string partPath)
-                {
-                    string dir = partPath.Contains("/") ? partPath.Substring(0, partPath.LastIndexOf('/') + 1) : "";
-                    var doc = Doc(dir + "_rels/" + partPath.Substring(dir.Length) + ".rels");
-                    var d = new Dictionary<string, (string, string)>();
-                    if (doc == null) return d;
-                    foreach (var rel in doc.Root.Elements(PR + "Relationship"))
-                    {
-                        string t = (string)rel.Attribute("Target");
-                        d[(string)rel.Attribute("Id")] = ((string)rel.Attribute("Type"), t.StartsWith("/") ? t.Substring(1) : Normalize(dir + t));
-                    }
-                    return d;
+                    using (var st = zip.GetEntry(name).Open()) return XDocument.Load(st);
                 }
 
-                string wbPart = Rels("").Values.FirstOrDefault(v => v.type.EndsWith("/officeDocument")).target
-                    ?? throw Xl.Error("Not a workbook file: " + path);
-                var wbRels = Rels(wbPart);
-                var sst = new List<string>();
-                var sstPart = wbRels.Values.FirstOrDefault(v => v.type.EndsWith("/sharedStrings")).target;
-                if (sstPart != null) sst = Doc(sstPart)?.Root.Elements(M + "si").Select(ReadText).ToList() ?? sst;
-                var stylePart = wbRels.Values.FirstOrDefault(v => v.type.EndsWith("/styles")).target;
-                var xstyles = ReadStyles(stylePart == null ? null : Doc(stylePart), out var dxfs);
+                var wbRels = Doc("xl/_rels/workbook.xml.rels").Root.Elements(PR + "Relationship").ToDictionary(
+                    rel => (string)rel.Attribute("Id"), rel => ((string)rel.Attribute("Type"), "xl/" + (string)rel.Attribute("Target")));
+                string Part(string type) => wbRels.Values.FirstOrDefault(v => v.Item1 == RelBase + type).Item2;
+                var sstPart = Part("sharedStrings");
+                var sst = sstPart == null ? null : Doc(sstPart).Root.Elements(M + "si").Select(ReadText).ToList();
+                var xstyles = ReadStyles(Doc(Part("styles")), out var dxfs);
 
-                var root = Doc(wbPart).Root;
-                var bySheetIndex = new List<Worksheet>();
+                var root = Doc("xl/workbook.xml").Root;
                 foreach (var se in root.Elements(M + "sheets").Elements(M + "sheet"))
                 {
-                    string rid = (string)se.Attribute(R + "id");
-                    if (rid == null || !wbRels.TryGetValue(rid, out var rel) || !rel.type.EndsWith("/worksheet")) { bySheetIndex.Add(null); continue; }
                     var ws = new Worksheet(wb, (string)se.Attribute("name"));
                     wb.sheets.Add(ws);
-                    bySheetIndex.Add(ws);
-                    var sd = Doc(rel.target);
-                    if (sd != null) ReadSheet(ws, sd.Root, sst, xstyles, dxfs);
+                    ReadSheet(ws, Doc(wbRels[(string)se.Attribute(R + "id")].Item2).Root, sst, xstyles, dxfs);
                 }
                 foreach (var dn in root.Elements(M + "definedNames").Elements(M + "definedName"))
                 {
-                    string name = (string)dn.Attribute("name");
-                    if (name.StartsWith("_xlnm.")) name = name.Substring(6);
                     int? local = (int?)dn.Attribute("localSheetId");
-                    Worksheet scope = local.HasValue && local.Value < bySheetIndex.Count ? bySheetIndex[local.Value] : null;
-                    if (local.HasValue && scope == null) continue;
-                    wb.names.Add(new NameItem(wb, scope, name, "=" + dn.Value) { Visible = !((bool?)dn.Attribute("hidden") ?? false) });
+                    wb.names.Add(new NameItem(wb, local.HasValue ? wb.sheets[local.Value] : null, (string)dn.Attribute("name"), "=" + dn.Value));
                 }
                 int? tab = (int?)root.Element(M + "bookViews")?.Element(M + "workbookView")?.Attribute("activeTab");
-                if (tab.HasValue && tab.Value < bySheetIndex.Count && bySheetIndex[tab.Value] != null) wb.ActiveSheet = bySheetIndex[tab.Value];
+                if (tab.HasValue && tab.Value < wb.sheets.Count) wb.ActiveSheet = wb.sheets[tab.Value];
             }
         }
 
-        static string Normalize(string p)
-        {
-            var parts = new List<string>();
-            foreach (var s in p.Split('/'))
-                if (s == "..") { if (parts.Count > 0) parts.RemoveAt(parts.Count - 1); }
-                else if (s != "." && s != "") parts.Add(s);
-            return string.Join("/", parts);
-        }
-
-        /// <summary>Text of a shared or inline string: its own runs, without phonetic (rPh) runs.</summary>
+        /// <summary>Text of a shared or inline string.</summary>
         static string ReadText(XElement si)
             => string.Concat(si.Elements(M + "t").Concat(si.Elements(M + "r").Elements(M + "t")).Select(t => t.Value));
 
-        static List<(string fmt, InteriorData fill)> ReadStyles(XDocument doc, out List<object> dxfs)
+        /// <summary>Per cell style: its number format and solid fill colour (null if none); per dxf: its fill colour.</summary>
+        static List<(string fmt, object color)> ReadStyles(XDocument doc, out List<object> dxfs)
         {
             dxfs = new List<object>();
-            var result = new List<(string, InteriorData)>();
-            if (doc == null) return result;
+            var result = new List<(string, object)>();
             var ss = doc.Root;
             var fmts = ss.Elements(M + "numFmts").Elements(M + "numFmt").ToDictionary(e => (int)e.Attribute("numFmtId"), e => (string)e.Attribute("formatCode"));
             object SolidColor(XElement fill, string colorElement)
@@ -284,83 +232,58 @@ namespace Microsoft.Office.Interop.Excel
             var fills = ss.Elements(M + "fills").Elements(M + "fill").Select(f => SolidColor(f, "fgColor")).ToList();
             foreach (var xf in ss.Elements(M + "cellXfs").Elements(M + "xf"))
             {
-                int id = (int?)xf.Attribute("numFmtId") ?? 0, fillId = (int?)xf.Attribute("fillId") ?? 0;
-                string code = fmts.TryGetValue(id, out var f) ? f : BuiltinFormats.TryGetValue(id, out var b) ? b : null;
-                object color = fillId < fills.Count ? fills[fillId] : null;
-                result.Add((code, color == null ? null : new InteriorData { Color = color, Pattern = (int)XlPattern.xlPatternSolid }));
+                fmts.TryGetValue((int)xf.Attribute("numFmtId"), out var code);
+                result.Add((code, fills[(int)xf.Attribute("fillId")]));
             }
             foreach (var dxf in ss.Elements(M + "dxfs").Elements(M + "dxf"))
-            {
-                var fill = dxf.Element(M + "fill");
-                dxfs.Add(SolidColor(fill, "bgColor") ?? SolidColor(fill, "fgColor"));
-            }
+                dxfs.Add(SolidColor(dxf.Element(M + "fill"), "bgColor"));
             return result;
         }
 
-        static void ReadSheet(Worksheet ws, XElement root, List<string> sst, List<(string fmt, InteriorData fill)> styles, List<object> dxfs)
+        static void ReadSheet(Worksheet ws, XElement root, List<string> sst, List<(string fmt, object color)> styles, List<object> dxfs)
         {
-            int rowNo = 0;
-            foreach (var row in root.Elements(M + "sheetData").Elements(M + "row"))
+            foreach (var c in root.Elements(M + "sheetData").Elements(M + "row").Elements(M + "c"))
             {
-                rowNo = (int?)row.Attribute("r") ?? rowNo + 1;
-                int colNo = 0;
-                foreach (var c in row.Elements(M + "c"))
+                Xl.TryCell((string)c.Attribute("r"), out int r, out int col);
+                string t = (string)c.Attribute("t"), v = (string)c.Element(M + "v"), f = (string)c.Element(M + "f");
+                var cd = new CellData();
+                if (f != null) cd.Formula = "=" + f;
+                else if (t == "inlineStr") cd.Value = ReadText(c.Element(M + "is"));
+                else if (v != null)
+                    cd.Value = t == "s" ? sst[int.Parse(v, CultureInfo.InvariantCulture)]
+                        : t == "b" ? v == "1"
+                        : (object)double.Parse(v, CultureInfo.InvariantCulture);
+                int s = (int?)c.Attribute("s") ?? 0;
+                if (s > 0)
                 {
-                    string rf = (string)c.Attribute("r");
-                    if (rf == null || !Xl.TryCell(rf, out int r, out colNo)) { r = rowNo; colNo++; }
-                    string t = (string)c.Attribute("t") ?? "n", v = (string)c.Element(M + "v");
-                    object value = null;
-                    if (t == "inlineStr") value = c.Element(M + "is") is XElement isx ? ReadText(isx) : null;
-                    else if (v != null)
-                        switch (t)
-                        {
-                            case "s": value = sst[int.Parse(v, CultureInfo.InvariantCulture)]; break;
-                            case "b": value = v == "1"; break;
-                            case "str": case "e": value = v; break;
-                            default: value = double.Parse(v, CultureInfo.InvariantCulture); break;
-                        }
-                    string f = (string)c.Element(M + "f");
-                    var cd = new CellData { Value = Xl.Normalize(value), Formula = string.IsNullOrEmpty(f) ? null : "=" + f };
-                    int s = (int?)c.Attribute("s") ?? 0;
-                    if (s > 0 && s < styles.Count)
-                    {
-                        cd.NumberFormat = styles[s].fmt;
-                        cd.Interior = styles[s].fill?.Clone();
-                    }
-                    if (!cd.IsBlank) ws.cells[Xl.Key(r, colNo)] = cd;
+                    cd.NumberFormat = styles[s].fmt;
+                    if (styles[s].color != null) cd.Interior = new InteriorData { Color = styles[s].color, Pattern = InteriorData.PatternSolid };
                 }
+                if (!cd.IsBlank) ws.cells[Xl.Key(r, col)] = cd;
             }
             foreach (var mc in root.Elements(M + "mergeCells").Elements(M + "mergeCell"))
-                if (Xl.TryParseArea((string)mc.Attribute("ref"), out Rect m)) ws.merges.Add(m);
+            {
+                Xl.TryParseArea((string)mc.Attribute("ref"), out Rect m);
+                ws.merges.Add(m);
+            }
 
-            var rules = new List<(int prio, FormatCondition fc, List<Rect> where)>();
             foreach (var cf in root.Elements(M + "conditionalFormatting"))
             {
-                var where = ((string)cf.Attribute("sqref") ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
-                    .Select(a => Xl.TryParseArea(a, out Rect x) ? x : (Rect?)null).Where(x => x.HasValue).Select(x => x.Value).ToList();
-                foreach (var rule in cf.Elements(M + "cfRule"))
-                {
-                    string type = (string)rule.Attribute("type");
-                    if (type != "expression") continue;
-                    var fc = new FormatCondition(ws) { Type = (int)XlFormatConditionType.xlExpression, StopIfTrue = (bool?)rule.Attribute("stopIfTrue") ?? false };
-                    var formulas = rule.Elements(M + "formula").Select(x => "=" + x.Value).ToList();
-                    fc.Formula1 = formulas.ElementAtOrDefault(0);
-                    fc.Formula2 = formulas.ElementAtOrDefault(1);
-                    int dxf = (int?)rule.Attribute("dxfId") ?? -1;
-                    if (dxf >= 0 && dxf < dxfs.Count && dxfs[dxf] != null) { fc.fill.Color = dxfs[dxf]; fc.fill.Pattern = (int)XlPattern.xlPatternSolid; }
-                    rules.Add(((int?)rule.Attribute("priority") ?? int.MaxValue, fc, where));
-                }
-            }
-            foreach (var (_, fc, where) in rules.OrderBy(x => x.prio))
-            {
+                var rule = cf.Element(M + "cfRule");
+                var fc = new FormatCondition(ws) { Formula1 = "=" + (string)rule.Element(M + "formula"), StopIfTrue = (bool?)rule.Attribute("stopIfTrue") ?? false };
+                object color = dxfs[(int)rule.Attribute("dxfId")];
+                if (color != null) { fc.fill.Color = color; fc.fill.Pattern = InteriorData.PatternSolid; }
                 ws.conditions.Add(fc);
-                foreach (var a in where)
-                    for (int r = a.R1; r <= a.R2; r++)
-                        for (int c = a.C1; c <= a.C2; c++)
+                foreach (string a in ((string)cf.Attribute("sqref")).Split(' '))
+                {
+                    Xl.TryParseArea(a, out Rect area);
+                    for (int r = area.R1; r <= area.R2; r++)
+                        for (int c = area.C1; c <= area.C2; c++)
                         {
                             var cd = ws.Get(r, c, true);
                             (cd.Conditions ?? (cd.Conditions = new List<FormatCondition>())).Add(fc);
                         }
+                }
             }
         }
     }

@@ -10,11 +10,12 @@ namespace Microsoft.Office.Interop.Excel
 {
     internal sealed class InteriorData
     {
+        /// <summary>Excel's xlPatternNone and xlPatternSolid.</summary>
+        internal const int PatternNone = -4142, PatternSolid = 1;
         internal object Color = 16777215.0;
-        internal object Pattern = (int)XlPattern.xlPatternNone;
+        internal object Pattern = PatternNone;
         internal object PatternColor = 0.0;
-        internal bool IsFilled => !(Pattern is int p && p == (int)XlPattern.xlPatternNone);
-        internal InteriorData Clone() => (InteriorData)MemberwiseClone();
+        internal bool IsFilled => !(Pattern is int p && p == PatternNone);
     }
 
     /// <summary>One cell: a value (string, double, bool, DateTime) or a formula text beginning with "=", plus formats.</summary>
@@ -29,7 +30,7 @@ namespace Microsoft.Office.Interop.Excel
         internal bool IsBlank => !HasContent && NumberFormat == null && Interior == null && (Conditions == null || Conditions.Count == 0);
     }
 
-    /// <summary>Gives a property with arguments, e.g. <c>ws.Range["A1"]</c>, <c>ws.Range["A1", "C3"]</c>, <c>r.Offset[1, 0]</c>.</summary>
+    /// <summary>Gives a property with arguments, e.g. <c>ws.Range["A1"]</c>, <c>ws.Range[cell1, cell2]</c>.</summary>
     public sealed class RangeAccessor
     {
         readonly Func<object, object, Range> get;
@@ -49,31 +50,22 @@ namespace Microsoft.Office.Interop.Excel
 
         internal Worksheet(Workbook wb, string name) { this.wb = wb; this.name = name; }
 
+        /// <summary>Renaming rewrites the references to the sheet in defined names.</summary>
         public string Name
         {
             get => name;
             set
             {
-                if (string.Equals(value, name, StringComparison.Ordinal)) return;
-                if (string.IsNullOrEmpty(value) || value.Length > 31 || value.IndexOfAny(@"[]:*?/\".ToCharArray()) >= 0
-                    || (wb.SheetByName(value) != null && wb.SheetByName(value) != this))
-                    throw Xl.Error("Invalid or duplicate sheet name: " + value);
                 string old = name;
                 name = value;
                 wb.RenameReferences(old, value);
             }
         }
 
-        public int Index => wb.sheets.IndexOf(this) + 1;
-        public Workbook Parent => wb;
-        public Application Application => wb.app;
         /// <summary>All cells of the sheet; index it with <c>Cells[row, column]</c> (1-based).</summary>
         public Range Cells => new Range(this, Rect.Sheet);
-        /// <summary><c>ws.Range["A1"]</c>, <c>ws.Range["A1:C3"]</c>, <c>ws.Range["A1", "C3"]</c>, <c>ws.Range[cell1, cell2]</c>, or a defined name.</summary>
-        public RangeAccessor Range => new RangeAccessor(get_Range);
-        public Range get_Range(object Cell1, object Cell2 = null) => Resolve(Cell1, Cell2, 1, 1);
-        /// <summary>This sheet's sheet-level names.</summary>
-        public Names Names => new Names(wb, this);
+        /// <summary><c>ws.Range["A1"]</c>, <c>ws.Range["A1:C3"]</c>, <c>ws.Range[cell1, cell2]</c>.</summary>
+        public RangeAccessor Range => new RangeAccessor((c1, c2) => Resolve(c1, c2, 1, 1));
 
         /// <summary>The bounding block of all cells holding content or formats (A1 on an empty sheet).</summary>
         public Range UsedRange
@@ -92,12 +84,10 @@ namespace Microsoft.Office.Interop.Excel
         internal Range SelectionRange => selection ?? ActiveCellRange;
 
         public object Activate() { wb.ActiveSheet = this; wb.Activate(); return null; }
-        public object Select(object Replace = null) => Activate();
 
-        /// <summary>Removes the sheet and its sheet-level names (the last sheet can't be deleted).</summary>
+        /// <summary>Removes the sheet and its sheet-level names.</summary>
         public void Delete()
         {
-            if (wb.sheets.Count <= 1) throw Xl.Error("A workbook must contain at least one sheet.");
             wb.names.RemoveAll(n => n.Scope == this);
             wb.sheets.Remove(this);
         }
@@ -108,11 +98,6 @@ namespace Microsoft.Office.Interop.Excel
             object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null,
             object OpenAfterPublish = null, object FixedFormatExtClassPtr = null)
         {
-            string ext = Type == XlFixedFormatType.xlTypeXPS ? ".xps" : ".pdf";
-            string file = Xl.IsMissing(Filename)
-                ? System.IO.Path.Combine(wb.ioPath != null ? System.IO.Path.GetDirectoryName(wb.ioPath) : Directory.GetCurrentDirectory(),
-                    System.IO.Path.GetFileNameWithoutExtension(wb.Name) + ext)
-                : Xl.IoPath(Filename.ToString());
             var sb = new StringBuilder();
             foreach (var kv in cells.Where(kv => kv.Value.HasContent).OrderBy(kv => kv.Key))
             {
@@ -120,7 +105,7 @@ namespace Microsoft.Office.Interop.Excel
                 text = text.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
                 sb.Append(Xl.Cell(Xl.KeyRow(kv.Key), Xl.KeyCol(kv.Key))).Append('\t').Append(text).Append('\n');
             }
-            File.WriteAllText(file, sb.ToString(), new UTF8Encoding(false));
+            File.WriteAllText(Xl.IoPath(Filename.ToString()), sb.ToString(), new UTF8Encoding(false));
         }
 
         // ---- internal cell model ----
@@ -172,14 +157,7 @@ namespace Microsoft.Office.Interop.Excel
             return cells.Where(kv => areas.Any(a => a.Contains(Xl.KeyRow(kv.Key), Xl.KeyCol(kv.Key)))).OrderBy(kv => kv.Key).ToList();
         }
 
-        internal void RemoveCondition(FormatCondition fc)
-        {
-            conditions.Remove(fc);
-            foreach (var kv in cells.Where(kv => kv.Value.Conditions != null && kv.Value.Conditions.Remove(fc)).ToList())
-                Prune(Xl.KeyRow(kv.Key), Xl.KeyCol(kv.Key));
-        }
-
-        /// <summary>Resolves Range[...] arguments: addresses (relative to baseRow/baseCol), "Sheet!A1", names, or Range objects.</summary>
+        /// <summary>Resolves Range[...] arguments: addresses (relative to baseRow/baseCol) or Range objects.</summary>
         internal Range Resolve(object cell1, object cell2, int baseRow, int baseCol)
         {
             Range first = ResolveOne(cell1, baseRow, baseCol);
@@ -192,18 +170,8 @@ namespace Microsoft.Office.Interop.Excel
         Range ResolveOne(object cell, int baseRow, int baseCol)
         {
             if (cell is Range rg) return rg;
-            string text = cell?.ToString() ?? throw Xl.Error("Range reference missing.");
-            if (Xl.SplitSheet(text, out _) == null && !text.Contains(","))
-            {
-                if (Xl.TryParseArea(text, out Rect r))
-                {
-                    if (baseRow == 1 && baseCol == 1) return new Range(this, r);
-                    return new Range(this, new Rect(r.R1 + baseRow - 1, r.C1 + baseCol - 1, r.R2 + baseRow - 1, r.C2 + baseCol - 1));
-                }
-                var nm = new Names(wb, this).Find(text) ?? new Names(wb, null).Find(text);
-                if (nm != null) return nm.RefersToRange;
-            }
-            return wb.ResolveReference(text, this) ?? throw Xl.Error("Not a valid reference: " + text);
+            if (!Xl.TryParseArea(cell.ToString(), out Rect r)) throw Xl.Error("Not a valid reference: " + cell);
+            return new Range(this, new Rect(r.R1 + baseRow - 1, r.C1 + baseCol - 1, r.R2 + baseRow - 1, r.C2 + baseCol - 1));
         }
     }
 }

@@ -3,8 +3,6 @@
 // clicks from stdin, one a line:
 //   <control name or label> [<gallery item>] [<sheet>!<cells>]   select the cells (if given), then click
 //   print <sheet>                                                 the sheet's non-empty cells and their format conditions
-//   doInitForTest                                                 behind the licence: Program.doInitForTest, then enable
-//                                                                 the report group as 使用開始 does
 //   show <group>                                                  shows a hidden group (group1, 実験中: 参照式を修正)
 using System;
 using System.Linq;
@@ -37,12 +35,6 @@ static class Program
                         var fc = c.FormatConditions.Select(f => $" [{f.Formula1} {f.Interior.Color}]");
                         if ((string)c.Formula != "" || fc.Any()) { Console.WriteLine($"{c.get_Address(false, false)}\t{c.Formula}{string.Concat(fc)}"); }
                     }
-                    continue;
-                }
-                if (w[0] == "doInitForTest")
-                {
-                    mm50simple.Program.doInitForTest();
-                    foreach (var c in ribbon.FindControl<RibbonGroup>("groupReport").Items) { c.Enabled = true; }
                     continue;
                 }
                 if (w[0] == "show")

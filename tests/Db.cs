@@ -28,9 +28,10 @@ static class Db {
             $"values ({id}, '{date}', N'{kanji}', N'{kana}', {sex}, '{birth}', 45, {step4}, {candidate}, 85.5, 5)");
     }
 
-    /// <summary>Runs a check in a fresh AppDomain: the licence flag and mm50remote are process-wide statics.</summary>
+    /// <summary>Runs a check in a fresh AppDomain: the licence flag and mm50remote are process-wide statics. It takes
+    /// this domain's name, under which Mono keeps the user settings, so it reads them as a new process would.</summary>
     public static void InFreshDomain(CrossAppDomainDelegate check) {
-        var domain = AppDomain.CreateDomain("fresh", null, AppDomain.CurrentDomain.SetupInformation);
+        var domain = AppDomain.CreateDomain(AppDomain.CurrentDomain.FriendlyName, null, AppDomain.CurrentDomain.SetupInformation);
         try {
             domain.DoCallBack(check);
         } finally {

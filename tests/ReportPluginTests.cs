@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using mm50PlgExcelReport;
@@ -70,11 +71,19 @@ public class ReportPluginTests {
         string my = 実行環境.フォルダ.設定フォルダ + @"\エクセル帳票";
         Directory.CreateDirectory(my);
         File.Copy(Path.Combine(bin, "エクセル帳票", "帳票", "健診結果.xltx"), my + @"\マイ帳票9600.xltx", true);
+        // No template lists saved yet, as for a new user; the choices are made in a window of a fresh domain, as
+        // in a new process of the host, and come back in the next window.
         var s = mm50PlgExcelReport.Properties.Settings.Default;
-        s.filename = 1;
-        s.filegroup = "all";
-        s.標準帳票 = new StringCollection { "健診結果" };
-        s.マイ帳票 = new StringCollection();
+        s.標準帳票 = null;
+        s.マイ帳票 = null;
+        s.Save();
+        Db.InFreshDomain(() => xWithForm(new[] { 9601 }, f => {
+            xCtl<ComboBox>(f, "comboファイル名").SelectedIndex = 1;
+            xCtl<RadioButton>(f, "radioAll").Checked = true;
+            xCtl<ListView>(f, "LvSystemExcel").Items.Cast<ListViewItem>().First(x => x.Text == "健診結果").Checked = true;
+            xCtl<ListView>(f, "LvUserExcel").Items.Cast<ListViewItem>().First(x => x.Text == "マイ帳票9600").Checked = true;
+        }));
+        s.Reload();
         int logs = xCount("[内容] = @p0", "FormMain Load/印刷件数=3");
 
         xWithForm(new[] { 9601, 9602, 9603 }, f => {
@@ -84,8 +93,8 @@ public class ReportPluginTests {
             var std = xCtl<ListView>(f, "LvSystemExcel").Items.Cast<ListViewItem>().ToList();
             Assert.Contains(std, x => x.Text == "健診結果" && x.Checked);
             Assert.DoesNotContain(std, x => x.Text == "脂○" || x.Text == "脂７");
-            Assert.Contains(xCtl<ListView>(f, "LvUserExcel").Items.Cast<ListViewItem>(), x => x.Text == "マイ帳票9600" && !x.Checked);
-            Assert.Equal("1", xCtl<Label>(f, "labelTemplate").Text);
+            Assert.Contains(xCtl<ListView>(f, "LvUserExcel").Items.Cast<ListViewItem>(), x => x.Text == "マイ帳票9600" && x.Checked);
+            Assert.Equal("2", xCtl<Label>(f, "labelTemplate").Text);
             var combo = xCtl<ComboBox>(f, "comboファイル名");
             Assert.Equal(5, combo.Items.Count);
             Assert.Equal(1, combo.SelectedIndex);
@@ -104,7 +113,6 @@ public class ReportPluginTests {
             xCtl<RadioButton>(f, "radioPerson").Checked = true;
             Assert.True(xCtl<Panel>(f, "panelファイル名").Enabled);
             std.First(x => x.Text == "健診結果").Checked = false;
-            xCtl<ListView>(f, "LvUserExcel").Items.Cast<ListViewItem>().First(x => x.Text == "マイ帳票9600").Checked = true;
         });
         Assert.Equal(3, s.filename);
         Assert.Equal("person", s.filegroup);
@@ -158,13 +166,35 @@ public class ReportPluginTests {
     }
 
     [Fact]
-    public void CancelDeletesTheRunsFolder() {
+    public void CancelWhileATemplateIsReadDeletesTheRunsFolder() {
+        // The second of three templates is a pipe: the run waits reading it until キャンセル has been clicked.
+        string my = 実行環境.フォルダ.設定フォルダ + @"\エクセル帳票", pipe = my + @"\マイ帳票1.xltx", third = my + @"\マイ帳票2.xltx";
+        Directory.CreateDirectory(my);
+        mkfifo(pipe.Replace('\\', '/'), 0x180); // 0600
+        File.Copy(Path.Combine(bin, "エクセル帳票", "帳票", "健診結果.xltx"), third, true);
         xSettings("person");
+        mm50PlgExcelReport.Properties.Settings.Default.マイ帳票 = new StringCollection { "マイ帳票1", "マイ帳票2" };
         int logs = xCount("[内容] like @p0", "Print/%");
-        xWithForm(new[] { 9601, 9602, 9603, 9604 }, f => {
-            Assert.Null(xNewRunFolder(() => Assert.Empty(xAnswer(() => xCtl<Button>(f, "btPrint").PerformClick(), true))));
-        });
-        Assert.Equal(logs + 1, xCount("[内容] like @p0", "Print/%"));
+        var feeder = new Thread(() => {
+            // libc's own open and write: Mono's FileStream refuses to write a file its reader opened for reading only.
+            int fd = open(pipe.Replace('\\', '/'), 1); // O_WRONLY: returns once the run opens the pipe
+            var d = Application.OpenForms.OfType<ProgressDialog>().Single();
+            d.Invoke((Action)(() => d.Controls.OfType<Button>().First().PerformClick()));
+            byte[] b = File.ReadAllBytes(third);
+            write(fd, b, (IntPtr)b.Length);
+            close(fd);
+        }) { IsBackground = true };
+        try {
+            feeder.Start();
+            xWithForm(new[] { 9601, 9602, 9603, 9604 }, f => {
+                Assert.Null(xNewRunFolder(() => Assert.Empty(xAnswer(() => xCtl<Button>(f, "btPrint").PerformClick()))));
+            });
+            Assert.Equal(logs + 1, xCount("[内容] like @p0", "Print/%"));
+        } finally {
+            feeder.Join(1000);
+            File.Delete(pipe);
+            File.Delete(third);
+        }
     }
 
     [Fact]
@@ -239,11 +269,8 @@ public class ReportPluginTests {
         }
     }
 
-    /// <summary>
-    /// Runs act while a timer answers every message box with No (and, with cancel, clicks キャンセル on
-    /// the progress dialog once its work has reported); returns the message texts.
-    /// </summary>
-    static List<string> xAnswer(Action act, bool cancel = false) {
+    /// <summary>Runs act while a timer answers every message box with No; returns the message texts.</summary>
+    static List<string> xAnswer(Action act) {
         var shown = new List<string>();
         var t = new System.Windows.Forms.Timer { Interval = 50 };
         t.Tick += (s, e) => {
@@ -251,8 +278,6 @@ public class ReportPluginTests {
                 if (f.GetType().Name == "MessageBoxForm" && f.DialogResult == DialogResult.None) {
                     shown.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
                     f.DialogResult = DialogResult.No;
-                } else if (cancel && f is ProgressDialog && f.Controls.OfType<Label>().First().Text != f.Text) {
-                    f.Controls.OfType<Button>().First().PerformClick();
                 }
             }
         };
@@ -274,6 +299,11 @@ public class ReportPluginTests {
         act();
         return dirs().Except(before).SingleOrDefault();
     }
+
+    [DllImport("libc")] static extern int mkfifo(string path, int mode);
+    [DllImport("libc")] static extern int open(string path, int flags);
+    [DllImport("libc")] static extern IntPtr write(int fd, byte[] buffer, IntPtr count);
+    [DllImport("libc")] static extern int close(int fd);
 
     static T xCtl<T>(Form f, string name) where T : Control {
         return (T)f.Controls.Find(name, true).Single();

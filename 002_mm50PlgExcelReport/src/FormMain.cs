@@ -475,12 +475,15 @@ namespace mm50PlgExcelReport
             {
                 Properties.Settings.Default.標準帳票.Add(x.Text);
             }
+            // Assigned, so that Mono's settings store saves the changed list.
+            Properties.Settings.Default.標準帳票 = Properties.Settings.Default.標準帳票;
 
             Properties.Settings.Default.マイ帳票.Clear();
             foreach (ListViewItem x in LvUserExcel.CheckedItems)
             {
                 Properties.Settings.Default.マイ帳票.Add(x.Text);
             }
+            Properties.Settings.Default.マイ帳票 = Properties.Settings.Default.マイ帳票;
 
             Properties.Settings.Default.filename = comboファイル名.SelectedIndex;
             // If neither All nor Person is checked, the value is saved as "both".

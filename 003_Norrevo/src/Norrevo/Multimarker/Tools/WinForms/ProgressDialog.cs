@@ -15,6 +15,7 @@ namespace Norrevo.Multimarker.Tools.WinForms
     Label xLabel = new Label { Location = new Point( 12, 12 ), Size = new Size( 376, 40 ) };
     ProgressBar xBar = new ProgressBar { Location = new Point( 12, 56 ), Size = new Size( 376, 20 ) };
     Button xCancel = new Button { Text = "キャンセル", Location = new Point( 288, 84 ), Size = new Size( 100, 28 ) };
+    bool xCancelClicked = false;
 
     public ProgressDialog( string message, DoWorkEventHandler work, object argument )
     {
@@ -38,8 +39,8 @@ namespace Norrevo.Multimarker.Tools.WinForms
       };
       xWorker.RunWorkerCompleted += ( s, e ) =>
       {
-        // 中止を求めた後は、処理が中断の例外で終わっても Cancel
-        if( e.Cancelled || xWorker.CancellationPending )
+        // 中止を求めた後は、処理が中断の例外で終わっても Cancel（Mono は CancellationPending をここまでに戻すので、押されたことを覚えておく）
+        if( e.Cancelled || xCancelClicked )
         {
           DialogResult = DialogResult.Cancel;
         }
@@ -56,6 +57,7 @@ namespace Norrevo.Multimarker.Tools.WinForms
       xCancel.Click += ( s, e ) =>
       {
         xCancel.Enabled = false;
+        xCancelClicked = true;
         xWorker.CancelAsync( );
       };
       Shown += ( s, e ) => xWorker.RunWorkerAsync( argument );

@@ -168,9 +168,12 @@ public class LibraryTests {
 
         mm50Log.doSave(dn, "種別A", new string('x', 150));
         mm50Log.doSave(dn, "種別B", "内容", new string('y', 450), 3, "err");
+        mm50Log.doSave(dn, "種別C", null);
         var logs = mm40Database.doSqlQuery("select * from [mm50_ログ記録A] order by [id] desc");
-        var b = logs.Rows[0];
-        var a = logs.Rows[1];
+        Assert.Equal("種別C", logs.Rows[0]["種別"]);
+        Assert.Equal(DBNull.Value, logs.Rows[0]["内容"]);
+        var b = logs.Rows[1];
+        var a = logs.Rows[2];
         Assert.Equal(100, ((string)a["内容"]).Length);
         Assert.Equal(DBNull.Value, a["補足"]);
         Assert.Equal(DBNull.Value, a["error"]);

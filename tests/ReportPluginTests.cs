@@ -57,9 +57,9 @@ public class ReportPluginTests {
         Assert.Equal("エクセル帳票はサポートソフトです。\n\nサポートライセンス番号を登録してください。", e.Message);
         Assert.Throws<NotSupportedException>(() => p.doExec(pa, 0));
         Assert.Equal("mmPlugin", p.GetType().Name);
-        // Through the base, as the host sees it: the library's own assembly attributes and a fixed version.
-        Assert.Equal("mm50simple", p.タイトル);
-        Assert.Equal("マルチマーカー ライブラリ", p.説明);
+        // Through the base, as the host sees it: the plugin assembly's own attributes and a fixed version.
+        Assert.Equal("mm50PlgExcelReport", p.タイトル);
+        Assert.Equal("エクセル帳票", p.説明);
         Assert.Equal("5.0.0.0", p.Version);
         Assert.Equal("エクセル帳票", p.GetType().GetProperty("タイトル").GetValue(p));
         Assert.Equal("", p.GetType().GetProperty("説明").GetValue(p));
@@ -71,6 +71,9 @@ public class ReportPluginTests {
         string my = 実行環境.フォルダ.設定フォルダ + @"\エクセル帳票";
         Directory.CreateDirectory(my);
         File.Copy(Path.Combine(bin, "エクセル帳票", "帳票", "健診結果.xltx"), my + @"\マイ帳票9600.xltx", true);
+        using (var jpg = new System.Drawing.Bitmap(20, 10)) {
+            jpg.Save(Path.Combine(my, "マイ帳票9600.jpg").Replace('\\', '/'), System.Drawing.Imaging.ImageFormat.Jpeg);
+        }
         // No template lists saved yet, as for a new user; the choices are made in a window of a fresh domain, as
         // in a new process of the host, and come back in the next window.
         var s = mm50PlgExcelReport.Properties.Settings.Default;
@@ -93,7 +96,7 @@ public class ReportPluginTests {
             var std = xCtl<ListView>(f, "LvSystemExcel").Items.Cast<ListViewItem>().ToList();
             Assert.Contains(std, x => x.Text == "健診結果" && x.Checked);
             Assert.DoesNotContain(std, x => x.Text == "脂○" || x.Text == "脂７");
-            Assert.Contains(xCtl<ListView>(f, "LvUserExcel").Items.Cast<ListViewItem>(), x => x.Text == "マイ帳票9600" && x.Checked);
+            Assert.Contains(xCtl<ListView>(f, "LvUserExcel").Items.Cast<ListViewItem>(), x => x.Text == "マイ帳票9600" && x.Checked && x.ImageKey == "マイ帳票9600");
             Assert.Equal("2", xCtl<Label>(f, "labelTemplate").Text);
             var combo = xCtl<ComboBox>(f, "comboファイル名");
             Assert.Equal(5, combo.Items.Count);
@@ -119,6 +122,7 @@ public class ReportPluginTests {
         Assert.Empty(s.標準帳票);
         Assert.Equal(new[] { "マイ帳票9600" }, s.マイ帳票.Cast<string>());
         File.Delete(my + @"\マイ帳票9600.xltx");
+        File.Delete(Path.Combine(my, "マイ帳票9600.jpg"));
     }
 
     [Fact]
@@ -150,11 +154,23 @@ public class ReportPluginTests {
 
     [Fact]
     public void TrialStopsAfterThreePeopleAndBundlesAsChosen() {
+        // A my template with a second 帳票 sheet: both of its sheets reach the output.
+        string two = 実行環境.フォルダ.設定フォルダ + @"\エクセル帳票\マイ帳票二枚.xltx";
+        Directory.CreateDirectory(Path.GetDirectoryName(two));
+        var app = new Excel.Application();
+        Excel.Workbook t = app.Workbooks.Open(Path.Combine(bin, "エクセル帳票", "帳票", "健診結果.xltx"));
+        Excel.Worksheet ws = t.Worksheets.Add(After: t.Worksheets["帳票"]);
+        ws.Name = "帳票2";
+        ws.Range["A1"].Value2 = "二枚目";
+        t.SaveAs(two, Excel.XlFileFormat.xlOpenXMLTemplate);
+        app.Quit();
         xSettings("all");
+        mm50PlgExcelReport.Properties.Settings.Default.マイ帳票 = new StringCollection { "マイ帳票二枚" };
         xWithForm(new[] { 9601, 9602, 9603, 9604 }, f => {
             string dir = xNewRunFolder(() => xAnswer(() => xCtl<Button>(f, "btPrintTry").PerformClick()));
             Assert.Equal(new[] { "帳票まとめ.xps" }, Directory.GetFiles(dir).Select(Path.GetFileName));
-            Assert.Equal(3, File.ReadAllLines(Path.Combine(dir, "帳票まとめ.xps")).Count(l => l == "A1\t健診結果"));
+            Assert.Equal(6, File.ReadAllLines(Path.Combine(dir, "帳票まとめ.xps")).Count(l => l == "A1\t健診結果"));
+            Assert.Equal(3, File.ReadAllLines(Path.Combine(dir, "帳票まとめ.xps")).Count(l => l == "A1\t二枚目"));
             Directory.Delete(dir, true);
 
             xCtl<RadioButton>(f, "radioBoth").Checked = true;
@@ -163,6 +179,7 @@ public class ReportPluginTests {
                 Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(x => x, StringComparer.Ordinal));
             Directory.Delete(dir, true);
         });
+        File.Delete(two);
     }
 
     [Fact]

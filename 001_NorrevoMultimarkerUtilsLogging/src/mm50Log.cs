@@ -108,12 +108,12 @@ namespace Norrevo.Multimarker.Utils.Logging
                     command.Parameters["@種別"].Value = s種別;
 
                     command.Parameters.Add("@内容", SqlDbType.NVarChar);
-                    command.Parameters["@内容"].Value = s内容;
+                    command.Parameters["@内容"].Value = (s内容 == null) ? SqlString.Null : (SqlString)s内容;
 
 
                     command.Parameters.Add("@補足", SqlDbType.NVarChar);
-                    // A null 補足 is sent as SqlString.Null, so the column stores NULL; substring of
-                    // NULL stays NULL.
+                    // A null 内容, 補足 or errMsg is sent as SqlString.Null, so the column stores NULL;
+                    // substring of NULL stays NULL.
                     command.Parameters["@補足"].Value = (s補足 == null) ? SqlString.Null : (SqlString)s補足;
 
 

@@ -185,8 +185,12 @@ namespace mm50PlgExcelReport
                 string jpg = fn.Replace(".xltx", ".jpg");
                 if (File.Exists(jpg))
                 {
-                    Image img = Image.FromFile(jpg);
-                    Image thm = createThumnail(img, 96, 96);
+                    Image thm;
+                    // GDI+ takes no backslash paths under Mono.
+                    using (Image img = Image.FromFile(jpg.Replace('\\', Path.DirectorySeparatorChar)))
+                    {
+                        thm = createThumnail(img, 96, 96);
+                    }
                     // Preview images are keyed by title. Titles come from file names in one
                     // folder, so they do not collide within a list; items without a preview keep
                     // the shared "rpt" icon.
@@ -210,20 +214,21 @@ namespace mm50PlgExcelReport
         Image createThumnail(Image img, int w, int h)
         {
             Bitmap b = new Bitmap(w, h);
-            Graphics g = Graphics.FromImage(b);
-            g.FillRectangle(new SolidBrush(Color.White), 0, 0, w, h);
-
-            float newH = h, newW = w;
-            int l = Math.Max(img.Width, img.Height);
-            // A zero-sized image leaves the full w×h box, which avoids dividing by zero.
-            if (l > 0)
+            using (Graphics g = Graphics.FromImage(b))
+            using (SolidBrush white = new SolidBrush(Color.White))
             {
-                newW = ((float)img.Width / l) * w;
-                newH = ((float)img.Height / l) * h;
-            }
-            g.DrawImage(img, (w - newW) / 2, (h - newH) / 2, newW, newH);
+                g.FillRectangle(white, 0, 0, w, h);
 
-            g.Dispose();
+                float newH = h, newW = w;
+                int l = Math.Max(img.Width, img.Height);
+                // A zero-sized image leaves the full w×h box, which avoids dividing by zero.
+                if (l > 0)
+                {
+                    newW = ((float)img.Width / l) * w;
+                    newH = ((float)img.Height / l) * h;
+                }
+                g.DrawImage(img, (w - newW) / 2, (h - newH) / 2, newW, newH);
+            }
             return b;
         }
 
@@ -578,7 +583,7 @@ namespace mm50PlgExcelReport
                 mmActive帳票.debugSaveDataSheet = true;
                 mmActive帳票.debugSaveDataSheet = ckSaveDataSheet.Checked;
                 mmActive帳票.debugBundleMoveWorksheet = ckDebugMoveSheets.Checked;
-                mmActive帳票.debugNotDeleteExcelBooks = ckSaveDataSheet.Checked;
+                mmActive帳票.debugNotDeleteExcelBooks = ckNotDelete個票.Checked;
 
 
                 ProgressDialog frm = new ProgressDialog("帳票をまとめています。", backgroundWorkerDoWork2, null);

@@ -109,14 +109,18 @@ namespace mm50PlgExcelReport
             }
             finally
             {
-                // Index 1 is taken each time because closing a book shifts the rest down.
-                while (xlsApp.Workbooks.Count > 0)
+                // xlsApp is still null when Excel could not be started.
+                if (xlsApp != null)
                 {
-                    Microsoft.Office.Interop.Excel.Workbook wb = xlsApp.Workbooks[1];
-                    wb.Close(false);
+                    // Index 1 is taken each time because closing a book shifts the rest down.
+                    while (xlsApp.Workbooks.Count > 0)
+                    {
+                        Microsoft.Office.Interop.Excel.Workbook wb = xlsApp.Workbooks[1];
+                        wb.Close(false);
+                    }
+                    xlsApp.Quit();
+                    xlsApp = null;
                 }
-                xlsApp.Quit();
-                xlsApp = null;
             }
 
         }
@@ -186,16 +190,16 @@ namespace mm50PlgExcelReport
                         subCount);
 
                     Workbook wb = tp.workBook;
+                    int sheetNo = 0;
                     foreach (Worksheet ws in wb.Worksheets)
                     {
                         if (ws.Name.Contains("帳票"))
                         {
                             doCheckCancel();
-                            // The name depends only on the person and template, not the sheet, so
-                            // a template with several 帳票 sheets exports each one over the same
-                            // path.
+                            // Each 帳票 sheet of a template gets its own file, numbered in sheet
+                            // order.
                             fileName = mm個票ファイル名.getファイル名(dn, mmID, outputFileNameType, no+1, tp.index);
-                            string xpsPath = folderPath + fileName + ".xps";
+                            string xpsPath = folderPath + fileName + string.Format("_{0:00}", ++sheetNo) + ".xps";
                             ws.ExportAsFixedFormat(
                                 Type: XlFixedFormatType.xlTypeXPS,
                                 Filename: xpsPath,
@@ -221,15 +225,17 @@ namespace mm50PlgExcelReport
                 string pages = String.Format("{0:000}_*", no + 1);
                 // The merge tool takes a single quoted argument with fields split by "/".
                 string arg = string.Format("\"{0}/{1}/{2}/{3}\"", folderPath, fileName, 0, pages);
-                Process p = Process.Start(実行環境.フォルダ.AppFolderPath + "\\mm50XpsMerge", arg);
-                p.WaitForExit();
-
-                // A non-zero exit code means the merge failed; the per-sheet XPS files are then
-                // left in place.
-                if (p.ExitCode != 0)
+                using (Process p = Process.Start(実行環境.フォルダ.AppFolderPath + "\\mm50XpsMerge", arg))
                 {
-                    throw new ApplicationException("XPSファイルを結合するときにエラーが起きました。");
+                    p.WaitForExit();
 
+                    // A non-zero exit code means the merge failed; the per-sheet XPS files are then
+                    // left in place.
+                    if (p.ExitCode != 0)
+                    {
+                        throw new ApplicationException("XPSファイルを結合するときにエラーが起きました。");
+
+                    }
                 }
 
                 xpsLocalPaths.ForEach(path => File.Delete(path));
@@ -290,16 +296,21 @@ namespace mm50PlgExcelReport
                 doReSaveBook = xlsApp.Version == "15.0" || xlsApp.Version == "16.0";
 
             }
-            xBundleReports(pathFolder, fileBaseName, templateCount);
-
-            while (xlsApp.Workbooks.Count > 0)
+            try
             {
-                var wb = xlsApp.Workbooks[1];
-                wb.Close(false);
+                xBundleReports(pathFolder, fileBaseName, templateCount);
             }
-            xlsApp.Quit();
+            finally
+            {
+                while (xlsApp.Workbooks.Count > 0)
+                {
+                    var wb = xlsApp.Workbooks[1];
+                    wb.Close(false);
+                }
+                xlsApp.Quit();
 
-            xlsApp = null;
+                xlsApp = null;
+            }
         }
 
         //------------------------------
@@ -342,16 +353,18 @@ namespace mm50PlgExcelReport
 
             // The form position is passed as Y then X.
             string arg = string.Format("\"{0}/{1}/{2}x{3}\"", 
-                                    outputFolderPath, 
-                                    "帳票まとめ",
+                                    pathFolder, 
+                                    fileBaseName,
                                     mmXpsFormPos.Y,
                                     mmXpsFormPos.X);
-                Process p = Process.Start(実行環境.フォルダ.AppFolderPath + "\\mm50XpsMerge", arg);
-                p.WaitForExit();
-                if(p.ExitCode != 0)
+                using (Process p = Process.Start(実行環境.フォルダ.AppFolderPath + "\\mm50XpsMerge", arg))
                 {
-                    throw new ApplicationException("XPSファイルを結合するときにエラーが起きました。");
+                    p.WaitForExit();
+                    if(p.ExitCode != 0)
+                    {
+                        throw new ApplicationException("XPSファイルを結合するときにエラーが起きました。");
 
+                    }
                 }
 
                 if (!debugNotDeleteExcelBooks)

@@ -20,8 +20,8 @@ namespace mm50PlgExcelReport
         internal static void SetSpacing(ListView listview, int x, int y)
         {
             // LVM_SETICONSPACING takes the horizontal spacing in the low word and the vertical in
-            // the high word; this packs x high and y low.
-            IntPtr LPARAM = (IntPtr)((x * 65536) + y);
+            // the high word.
+            IntPtr LPARAM = (IntPtr)((y * 65536) + x);
             SendMessage(listview.Handle, LVM_SETICONSPACING, IntPtr.Zero, LPARAM);
         }
 

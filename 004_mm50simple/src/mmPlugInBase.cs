@@ -38,13 +38,13 @@ namespace mm50simple {
         public abstract void doExec(mmPluginParameter pa, int nType);
 
         string myAppTitle() {
-            // attr is null when the attribute is absent, so .Title throws in that case. The same
-            // applies to the description.
-            var attr = (AssemblyTitleAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTitleAttribute));
+            // The plugin's own assembly. attr is null when the attribute is absent, so .Title throws
+            // in that case. The same applies to the description.
+            var attr = (AssemblyTitleAttribute)Attribute.GetCustomAttribute(GetType().Assembly, typeof(AssemblyTitleAttribute));
             return attr.Title;
         }
         string myAppDesc() {
-            var attr = (AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyDescriptionAttribute));
+            var attr = (AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(GetType().Assembly, typeof(AssemblyDescriptionAttribute));
             return attr.Description;
         }
 

@@ -41,23 +41,24 @@ namespace mm50simple {
             // Reads the HKLM install path of the mm40 app. Returns true only if the directory
             // exists, mmp40.exe exists and the database has mm40_団体. The database check requires
             // the licence flag to be set.
-            RegistryKey regCu = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regMm40InstallPath);
-            if (regCu == null) {
-                return false;
-            } else {
-                // Falls back to "" when the value is missing, and Directory.Exists("") is false.
-                string mm40Dir = (string)regCu.GetValue(regKey, "");
-                if (!System.IO.Directory.Exists(mm40Dir)) {
+            using (RegistryKey regCu = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regMm40InstallPath)) {
+                if (regCu == null) {
                     return false;
+                } else {
+                    // Falls back to "" when the value is missing, and Directory.Exists("") is false.
+                    string mm40Dir = (string)regCu.GetValue(regKey, "");
+                    if (!System.IO.Directory.Exists(mm40Dir)) {
+                        return false;
+                    }
+                    mm40Dir += mm40Name;
+                    if (!System.IO.File.Exists(mm40Dir)) {
+                        return false;
+                    }
+                    if (!mm40Database.ExistTable("mm40_団体")) {
+                        return false;
+                    }
+                    return true;
                 }
-                mm40Dir += mm40Name;
-                if (!System.IO.File.Exists(mm40Dir)) {
-                    return false;
-                }
-                if (!mm40Database.ExistTable("mm40_団体")) {
-                    return false;
-                }
-                return true;
             }
 
         }
@@ -69,13 +70,14 @@ namespace mm50simple {
         /// <returns></returns>
         public static string getMm40ExePath() {
             // Returns "" on any missing piece, so xGetMM40FolderPath then gets an empty directory.
-            RegistryKey regCu = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regMm40InstallPath);
-            if (regCu != null) {
-                string mm40Dir = (string)regCu.GetValue(regKey, "");
-                if (System.IO.Directory.Exists(mm40Dir)) {
-                    mm40Dir += mm40Name;
-                    if (System.IO.File.Exists(mm40Dir)) {
-                        return mm40Dir;
+            using (RegistryKey regCu = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regMm40InstallPath)) {
+                if (regCu != null) {
+                    string mm40Dir = (string)regCu.GetValue(regKey, "");
+                    if (System.IO.Directory.Exists(mm40Dir)) {
+                        mm40Dir += mm40Name;
+                        if (System.IO.File.Exists(mm40Dir)) {
+                            return mm40Dir;
+                        }
                     }
                 }
             }

@@ -307,12 +307,14 @@ namespace SqlServerStandIn {
                 if (nameLen == 0xFFFF) { procId = BitConverter.ToUInt16(d, p); p += 2; } else { proc = Encoding.Unicode.GetString(d, p, nameLen * 2); p += nameLen * 2; }
                 p += 2; // option flags
                 var prms = new List<(string name, object value)>();
-                string error = null;
+                string error = null, missing = null;
                 try {
                     while (p < d.Length && d[p] != 0x80 && d[p] != 0xFF && d[p] != 0xFE) {
                         int nl = d[p++];
                         string name = Encoding.Unicode.GetString(d, p, nl * 2); p += nl * 2;
-                        p++; // status flags
+                        // status flags: 0x02 asks for the parameter's default (SqlClient's null Value), which
+                        // sp_executesql's parameters don't have
+                        if ((d[p++] & 0x02) != 0 && missing == null) missing = name;
                         var ti = ReadTypeInfo(d, ref p);
                         prms.Add((name, ReadValue(d, ref p, ti)));
                     }
@@ -331,7 +333,9 @@ namespace SqlServerStandIn {
                     }
                     string sql = prms.Count > 0 ? prms[0].value as string ?? "" : "";
                     if (Program.Verbose) Console.WriteLine("rpc: " + sql + " | " + string.Join(", ", dict.Select(kv => kv.Key + "=" + (kv.Value ?? "NULL"))));
-                    r = session.ExecuteBatch(sql, dict);
+                    r = missing != null
+                        ? new BatchResult { Error = $"The parameterized query '{prms[1].value}' expects the parameter '{missing}', which was not supplied.", ErrorNumber = 8178 }
+                        : session.ExecuteBatch(sql, dict);
                 } else if (pn == "sp_reset_connection") r = new BatchResult();
                 else r = session.ExecuteBatch("exec " + (proc ?? "proc" + procId), null);
                 WriteResult(o, r, true);

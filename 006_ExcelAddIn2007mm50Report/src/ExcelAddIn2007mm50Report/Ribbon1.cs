@@ -823,10 +823,20 @@ namespace ExcelAddIn2007mm50Report
                 if (p != null)
                 {
                     // Waits at most 1000 ms for the viewer to become idle, then releases the
-                    // process handle without closing the viewer.
-                    p.WaitForInputIdle(1000);
-                    p.Close();
-                    p.Dispose();
+                    // process handle without closing the viewer. A viewer that handed the file
+                    // to a running one has already exited, and the help is open all the same.
+                    try
+                    {
+                        p.WaitForInputIdle(1000);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
+                    finally
+                    {
+                        p.Close();
+                        p.Dispose();
+                    }
                 }
 
 

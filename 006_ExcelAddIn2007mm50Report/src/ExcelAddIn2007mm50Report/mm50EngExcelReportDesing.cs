@@ -358,18 +358,19 @@ namespace ExcelAddIn2007mm50Report
         {
             string s列名 = mmExcel参照式.get列名(ra.Formula.ToString());
 
-            Form印字項目 f = new Form印字項目();
-
-            f.ShowDialog();
-
-            string sTitle = f.mmSelectedTitle;
-            // The title is read before the result check, but the formula is only set when the
-            // dialog returns OK.
-            if (f.DialogResult == DialogResult.OK)
+            using (Form印字項目 f = new Form印字項目())
             {
-                mm50列情報 ci = f.mmSelectedItem;
+                f.ShowDialog();
 
-                xSetData項目_経年対応(ra, ci, "");
+                string sTitle = f.mmSelectedTitle;
+                // The title is read before the result check, but the formula is only set when the
+                // dialog returns OK.
+                if (f.DialogResult == DialogResult.OK)
+                {
+                    mm50列情報 ci = f.mmSelectedItem;
+
+                    xSetData項目_経年対応(ra, ci, "");
+                }
             }
         }
 

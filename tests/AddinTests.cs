@@ -12,7 +12,7 @@ using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
 /// <summary>
-/// The design add-in (006) as Excel joins it: ThisAddIn started with the Excel stand-in, Ribbon1 created
+/// The design add-in as Excel joins it: ThisAddIn started with the Excel stand-in, Ribbon1 created
 /// through Globals.Factory and loaded, its controls clicked on the selected cells of a workbook built here
 /// (帳票, データ, 設定 with mm50Data, mm50Color, mm50Version). Jobs past 使用開始 start behind the licence:
 /// Program.doInitForTest, then the report group enabled as btStart does.

@@ -16,7 +16,7 @@ using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
 /// <summary>
-/// The Excel report plugin (002) as the host uses it: loaded from its dll behind the refusing licence,
+/// The Excel report plugin as the host uses it: loaded from its dll behind the refusing licence,
 /// and FormMain created the way mmPlugin.doShow creates it, then driven through its buttons and
 /// handlers on a WinForms thread. The host's install (the standard templates and mm50XpsMerge in
 /// AppFolderPath, here the runner's folder) is copied from the build output first; four checkups

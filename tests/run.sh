@@ -9,7 +9,7 @@ runner="$(dotnet nuget locals global-packages --list | sed 's/^global-packages: 
 started=""
 if ! ss -uln | grep -q ':1434 '; then
   db="$(mktemp -d)/multimarker.db"
-  dotnet stubs/SqlServer/bin/Debug/SqlServer.dll --port 14330 --db "$db" --schema 004_mm50simple/db > "${db%.db}.log" 2>&1 &
+  dotnet stubs/SqlServer/bin/Debug/SqlServer.dll --port 14330 --db "$db" --schema mm50simple/db > "${db%.db}.log" 2>&1 &
   started=$!
   trap 'kill $started 2>/dev/null || true' EXIT
   for i in $(seq 1 50); do ss -uln | grep -q ':1434 ' && break; sleep 0.2; done

@@ -1,4 +1,4 @@
-// Example host of the design add-in (006): does Excel's part and no more. It opens the workbook named on the
+// Example host of the design add-in: does Excel's part and no more. It opens the workbook named on the
 // command line in the Excel stand-in, starts ThisAddIn, creates Ribbon1 and raises Load, then reads the user's
 // clicks from stdin, one a line:
 //   <control name or label> [<gallery item>] [<sheet>!<cells>]   select the cells (if given), then click

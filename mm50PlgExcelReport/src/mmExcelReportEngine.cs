@@ -254,7 +254,7 @@ namespace mm50PlgExcelReport
         /// <summary>
         /// Selects every 帳票 sheet together so one export from the first sheet covers them all.
         /// </summary>
-        private void xCvtXps(Workbook wb, string pdfFilePath)
+        private void xCvtXps(Workbook wb, string xpsFilePath)
         {
             List<string> workNames = new List<string>();
             foreach (Worksheet ws in wb.Worksheets)
@@ -275,10 +275,9 @@ namespace mm50PlgExcelReport
 
             Microsoft.Office.Interop.Excel.Worksheet frontWs = wb.Worksheets[ss[0]];
             frontWs.Activate();
-            string p = pdfFilePath;
             frontWs.ExportAsFixedFormat(
                 Type: XlFixedFormatType.xlTypeXPS,
-                Filename: p,
+                Filename: xpsFilePath,
                 Quality: XlFixedFormatQuality.xlQualityStandard,
                 IncludeDocProperties: true,
                 IgnorePrintAreas: false

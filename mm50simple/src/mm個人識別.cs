@@ -15,8 +15,8 @@ namespace mm50simple {
         static string[] xGet個人識別キー(mm団体 dn) {
             string sql = "Select [団体_個人識別キー] From [mm70_団体_v] where [団体_ID] = {id}";
             sql = sql.Replace("{id}", dn.id.ToString());
-            var garr = (DataTable)mm40Database.doSqlQuery(sql);
-            string str = mm40Database.sqlCString(garr.Rows[0][0]).Trim();
+            var dt = mm40Database.doSqlQuery(sql);
+            string str = mm40Database.sqlCString(dt.Rows[0][0]).Trim();
             string[] farr = str.Split('+');
             return farr;
         }

@@ -21,8 +21,7 @@ namespace mm50simple {
         /// becomes "" and a non-numeric ID becomes 0.
         /// </summary>
         internal mm団体(DataRow ro) {
-            int mm対象年度 = mm40Database.sqlCInt(ro["団体_ID"]);
-            id = mm対象年度;
+            id = mm40Database.sqlCInt(ro["団体_ID"]);
             名称 = mm40Database.sqlCString(ro["団体_名称"]);
             説明 = mm40Database.sqlCString(ro["団体_説明"]);
             保険者番号 = mm40Database.sqlCString(ro["団体_保険者番号"]);
@@ -30,7 +29,7 @@ namespace mm50simple {
 
             // Tables must be set before Tables保健指導 is used, because its names are derived from
             // Tables.sql共通.
-            Tables = new rzTables(mm対象年度 , this);
+            Tables = new rzTables(id , this);
             Tables保健指導 = new mmTables保健指導(this);
         }
 

@@ -178,8 +178,7 @@ namespace mm50simple {
             public static string AppFolderPath {
                 get {
                     // The host exe's startup folder, not this library's folder.
-                    string rz30Dir = System.Windows.Forms.Application.StartupPath;
-                    return rz30Dir;
+                    return System.Windows.Forms.Application.StartupPath;
                 }
             }
 

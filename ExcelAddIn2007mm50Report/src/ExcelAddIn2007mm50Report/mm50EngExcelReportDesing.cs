@@ -249,12 +249,12 @@ namespace ExcelAddIn2007mm50Report
                 // A style missing from the table, including the default enum value when unset,
                 // shows blank for both 1 and 2.
                 string s = x表示形式_服薬中.ContainsKey(this.mm表示形式) ? x表示形式_服薬中[this.mm表示形式][0] : "";
-                string s村 = x表示形式_服薬中.ContainsKey(this.mm表示形式) ? x表示形式_服薬中[this.mm表示形式][1] : "";
+                string s無 = x表示形式_服薬中.ContainsKey(this.mm表示形式) ? x表示形式_服薬中[this.mm表示形式][1] : "";
                 string sFormat = "=if({0} = 1, \"{1}\", if({0} = 2, \"{2}\", \"\"))";
                 var s検査値参照式 = mmExcel参照式.get参照式(this.列名, yy);
                 // The reference's leading "=" is dropped so it can be used inside the IF; value 1
                 // shows the first word, 2 the second, anything else shows blank.
-                var s参照式 = string.Format(sFormat, s検査値参照式.Substring(1), s, s村);
+                var s参照式 = string.Format(sFormat, s検査値参照式.Substring(1), s, s無);
                 return s参照式;
             }
         }

@@ -5,7 +5,7 @@ namespace mm50simple
     /// Each helper derives another table expression by text replacement on an existing one, so the
     /// base expression must contain the replaced fragment or the result equals the input.
     /// </summary>
-    public static class mm50TableNamesXXX
+    public static class mm50TableNames保健指導
     {
         public static string sql保健指導目標(this mm団体.mmTables保健指導 tbl)
         {

@@ -127,7 +127,7 @@ namespace Norrevo.Multimarker.Utils.Logging
 
                     // SQL文実行
                     connection.Open();
-                    int n = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
 
                 }
 

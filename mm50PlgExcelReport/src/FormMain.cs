@@ -64,7 +64,7 @@ namespace mm50PlgExcelReport
             //ファイル名
             foreach (var x in mmExcelReportNames.mmOutputFileNameInfos)
             {
-                int index = comboファイル名.Items.Add(x.title);
+                comboファイル名.Items.Add(x.title);
             }
 
             //保存単位
@@ -324,8 +324,7 @@ namespace mm50PlgExcelReport
                 get
                 {
                     if (rpt == null) { return ""; }
-                    string s = $"Print/帳票選択数={(rpt.templates == null ? 0 : rpt.templates.Count)}/種別={ rpt.outputGroup.ToString()}/ファイル名種別={rpt.outputFileNameType.ToString()}";
-                    return s;
+                    return $"Print/帳票選択数={(rpt.templates == null ? 0 : rpt.templates.Count)}/種別={ rpt.outputGroup.ToString()}/ファイル名種別={rpt.outputFileNameType.ToString()}";
                 }
             }
             internal string Opt
@@ -349,8 +348,7 @@ namespace mm50PlgExcelReport
         {
             // Gives the folder name: year, month and day without zero padding, then hours, minutes
             // and seconds with two digits each.
-            string xDateTime = System.DateTime.Now.ToString("yyyy年M月d日HH時mm分ss秒");
-            return xDateTime;
+            return System.DateTime.Now.ToString("yyyy年M月d日HH時mm分ss秒");
         }
         //=======================================================================
         private void LvExcels_SelectedIndexChanged(object sender, EventArgs e)
@@ -543,7 +541,7 @@ namespace mm50PlgExcelReport
 
         private void button1_Click(object sender, EventArgs e)
         {
-            mmPluginBase proc = (mmPluginBase)mm50Plugins.Util.doLoadPlugin(実行環境.フォルダ.AppFolderPath + @"\mm50PlgProcessMonitor.dll");
+            mmPluginBase proc = mm50Plugins.Util.doLoadPlugin(実行環境.フォルダ.AppFolderPath + @"\mm50PlgProcessMonitor.dll");
 
             mmPluginParameter par = new mm50simple.mmPluginParameter()
             {

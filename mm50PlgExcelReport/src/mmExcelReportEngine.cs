@@ -71,9 +71,7 @@ namespace mm50PlgExcelReport
                     doCheckCancel();
                     mmShowProgressMessage.doShow(mmShowProgressMessage.Messages.s20_テンプレート読み込み中, tp.index, templates.Count);
 
-                    Microsoft.Office.Interop.Excel.Workbook wb 
-                        = wbs.Open(Filename: tp.filePath);
-                    tp.workBook = wb;
+                    tp.workBook = wbs.Open(Filename: tp.filePath);
 
                 }
                 // Stops quietly on cancel here, whereas doCheckCancel inside the loops throws
@@ -98,9 +96,7 @@ namespace mm50PlgExcelReport
 
                 foreach (var tp in templates)
                 {
-                    Workbook wb = tp.workBook;
-
-                    wb.Close(false);
+                    tp.workBook.Close(false);
                 }
             }
             catch (Exception)

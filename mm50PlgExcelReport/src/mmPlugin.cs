@@ -39,8 +39,6 @@ namespace mm50PlgExcelReport
                     タイトル));
             }
 
-            DateTime date = pa.健診年度;
-
             Form parent = (Form)pa.親フォーム;
             xActive団体 = pa.団体;
             x健診年度 = pa.健診年度;
@@ -77,8 +75,7 @@ namespace mm50PlgExcelReport
             {
                 // Throws NullReferenceException if the assembly has no AssemblyFileVersion
                 // attribute.
-                Attribute attr = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyFileVersionAttribute));
-                AssemblyFileVersionAttribute ver = (AssemblyFileVersionAttribute)attr;
+                var ver = (AssemblyFileVersionAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyFileVersionAttribute));
                 return ver.Version;
             }
         }

@@ -156,7 +156,7 @@ namespace mm50simple {
                 SqlCommand com = new SqlCommand(sql, conn);
                 com.Parameters.AddWithValue("@name", name ?? "");
                 conn.Open();
-                var dr = (SqlDataReader)com.ExecuteReader();
+                var dr = com.ExecuteReader();
                 bRet = dr.HasRows;
                 dr.Close();
             }

@@ -23,8 +23,7 @@ namespace mm50simple {
         /// </returns>
         public static DataTable get団体一覧() {
             // Reads mm70_団体_v, whereas the mm40 methods below read mm50_団体_v.
-            DataTable dt = mm40Database.doSqlQuery("select * from [mm70_団体_v] order by [団体_名称] ");
-            return dt;
+            return mm40Database.doSqlQuery("select * from [mm70_団体_v] order by [団体_名称] ");
         }
 
         /// <summary>
@@ -65,8 +64,7 @@ namespace mm50simple {
                 // several rows match, only the first is used.
                 throw new Exception("団体が登録されていません。");
             }
-            mm団体 da = new mm団体(dt.Rows[0]);
-            return da;
+            return new mm団体(dt.Rows[0]);
         }
 
         #region for rzplugin
@@ -84,8 +82,7 @@ namespace mm50simple {
             if (dt.Rows.Count == 0) {
                 throw new Exception("団体が登録されていません。");
             }
-            mm団体 da = new mm団体(dt.Rows[0]);
-            return da;
+            return new mm団体(dt.Rows[0]);
         }
 
         /// <summary>
@@ -96,8 +93,7 @@ namespace mm50simple {
         /// 団体一覧
         /// </returns>
         public static DataTable mm40Get団体一覧() {
-            DataTable dt = mm40Database.doSqlQuery("select * from [mm50_団体_v] order by [団体_名称] ");
-            return dt;
+            return mm40Database.doSqlQuery("select * from [mm50_団体_v] order by [団体_名称] ");
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace mm50simple {
         public static void doCheck() {
             try {
                 isConnect = false;
-                var tb = mm40Database.doSqlQuery("select SUSER_SNAME ()");
+                mm40Database.doSqlQuery("select SUSER_SNAME ()");
                 isConnect = true;
             } catch ( Exception e ) {
                 throw new ApplicationException("マルチマーカーデータベースに接続できませんでした。\n\n" + e.Message);

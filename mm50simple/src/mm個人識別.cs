@@ -17,8 +17,7 @@ namespace mm50simple {
             sql = sql.Replace("{id}", dn.id.ToString());
             var dt = mm40Database.doSqlQuery(sql);
             string str = mm40Database.sqlCString(dt.Rows[0][0]).Trim();
-            string[] farr = str.Split('+');
-            return farr;
+            return str.Split('+');
         }
 
         /// <summary>

@@ -49,8 +49,7 @@ namespace mm50simple {
         /// <returns></returns>
         public bool is突合実施() {
             // Always returns false.
-            bool b = false;
-            return b;
+            return false;
         }
 
         /// <summary>

@@ -264,7 +264,7 @@ namespace ExcelAddIn2007mm50Report
                     System.IO.File.Copy(sFrom, sTo);
                     // The tenth argument, Editable = true, opens the template file itself for
                     // editing instead of a new workbook based on it.
-                    Microsoft.Office.Interop.Excel.Workbook wb = Globals.ThisAddIn.Application.Workbooks.Open(sTo,
+                    Globals.ThisAddIn.Application.Workbooks.Open(sTo,
                             Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                             Missing.Value, Missing.Value, Missing.Value, true, Missing.Value, Missing.Value,
                             Missing.Value, Missing.Value, Missing.Value);
@@ -607,7 +607,7 @@ namespace ExcelAddIn2007mm50Report
                     sPath = this.openFileDialog1.FileName;
                     // Editable = true here as well, so saving writes back to the .xltx that was
                     // opened.
-                    Microsoft.Office.Interop.Excel.Workbook wb = Globals.ThisAddIn.Application.Workbooks.Open(sPath,
+                    Globals.ThisAddIn.Application.Workbooks.Open(sPath,
                                                                                                     Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                                                                                                     Missing.Value, Missing.Value, Missing.Value, true, Missing.Value, Missing.Value,
                                                                                                     Missing.Value, Missing.Value, Missing.Value);

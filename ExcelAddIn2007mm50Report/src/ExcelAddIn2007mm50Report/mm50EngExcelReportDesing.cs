@@ -254,8 +254,7 @@ namespace ExcelAddIn2007mm50Report
                 var s検査値参照式 = mmExcel参照式.get参照式(this.列名, yy);
                 // The reference's leading "=" is dropped so it can be used inside the IF; value 1
                 // shows the first word, 2 the second, anything else shows blank.
-                var s参照式 = string.Format(sFormat, s検査値参照式.Substring(1), s, s無);
-                return s参照式;
+                return string.Format(sFormat, s検査値参照式.Substring(1), s, s無);
             }
         }
 
@@ -288,8 +287,7 @@ namespace ExcelAddIn2007mm50Report
                 string sFormat = "=if({0} = 1, \"{1}\", if({0} = 2, \"{2}\", \"\"))";
                 var s検査値参照式 = mmExcel参照式.get参照式(this.列名, yy);
                 // As with medication: 1 shows the first word, 2 the second, any other value blank.
-                var s参照式 = string.Format(sFormat, s検査値参照式.Substring(1), s, s無);
-                return s参照式;
+                return string.Format(sFormat, s検査値参照式.Substring(1), s, s無);
             }
         }
 
@@ -362,9 +360,7 @@ namespace ExcelAddIn2007mm50Report
             {
                 f.ShowDialog();
 
-                string sTitle = f.mmSelectedTitle;
-                // The title is read before the result check, but the formula is only set when the
-                // dialog returns OK.
+                // The formula is only set when the dialog returns OK.
                 if (f.DialogResult == DialogResult.OK)
                 {
                     mm50列情報 ci = f.mmSelectedItem;

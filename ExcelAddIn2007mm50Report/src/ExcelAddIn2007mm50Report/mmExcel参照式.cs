@@ -22,8 +22,7 @@ namespace ExcelAddIn2007mm50Report
             Match m = rx.Match(exp参照式);
             if (m.Success)
             {// 一致
-                string key = m.Result("${col}");
-                return key;
+                return m.Result("${col}");
             }
             else
             {

@@ -81,21 +81,20 @@ namespace ExcelAddIn2007mm50Report
             }
             set
             {
-                mm団体 tmpm団体 = value;
-                if (tmpm団体 != null)
+                if (value != null)
                 {
                     // The column list is rebuilt only when the organisation id changes, so setting
                     // the same one again keeps it.
-                    if (xActive団体 == null || xActive団体.id != tmpm団体.id)
+                    if (xActive団体 == null || xActive団体.id != value.id)
                     {
-                        xm列情報一覧 = new mm列情報一覧(tmpm団体);
+                        xm列情報一覧 = new mm列情報一覧(value);
                     }
                 }
 
                 // A null value is still stored, which makes the getter fall back to the newest
                 // organisation.
-                mm設定管理R.選択団体 = tmpm団体;
-                xActive団体 = tmpm団体;
+                mm設定管理R.選択団体 = value;
+                xActive団体 = value;
             }
         }
 
@@ -109,8 +108,7 @@ namespace ExcelAddIn2007mm50Report
                 // Built lazily from the active organisation on first use.
                 if (xm列情報一覧 == null)
                 {
-                    var mmactive団体 = mmGlobals.mmActive団体;
-                    xm列情報一覧 = new mm列情報一覧(mmactive団体);
+                    xm列情報一覧 = new mm列情報一覧(mmGlobals.mmActive団体);
                 }
                 return xm列情報一覧;
             }

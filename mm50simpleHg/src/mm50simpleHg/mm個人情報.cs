@@ -76,8 +76,7 @@ namespace mm50simpleHg
                 s = mm生年月日 == DateTime.MinValue ? "？" : mm生年月日.ToString(@"gyy/MM/dd", culture);
                 // Falls back to the kana name only when the kanji name is exactly empty; a null
                 // kanji name is not empty and is used.
-                string a = string.Format(@"{0}（{1}）{2}歳 {3}生", mm名前漢字 != "" ? mm名前漢字 : mm名前カナ, mm性別_テキスト, mm年度末年齢, s);
-                return a;
+                return string.Format(@"{0}（{1}）{2}歳 {3}生", mm名前漢字 != "" ? mm名前漢字 : mm名前カナ, mm性別_テキスト, mm年度末年齢, s);
             }
         }
         /// <summary>

@@ -19,7 +19,7 @@ namespace mm50simpleHg
             // With kbn -1 the category comes from the stratification step: step 1 gives 3 when the
             // equivalent-candidate flag is 1, otherwise 1; step 2 gives 2; step 3 gives 11;
             // anything else 99. Any other kbn, including 0, is stored as given.
-            string q = @"
+            string sql = @"
 insert into
     {table_保健指導}
     ([健診ID], [保健指導区分])
@@ -45,7 +45,6 @@ where
     and
     not exists (select * from {table_保健指導} where [健診ID] = {id})
 ";
-            string sql = q;
             sql = sql.Replace("{table_保健指導}", dn.Tables保健指導.sql保健指導)
                 .Replace("{table_共通}", dn.Tables.sql共通)
                 .Replace("{区分}", kbn.ToString());
@@ -62,7 +61,7 @@ where
         public static SqlCommand SqlCommandUpdate指導区分(mm団体 dn, int hoID, int kbn)
         {
             SqlCommand com = new SqlCommand();
-            string q = @"
+            string sql = @"
 update {table保健指導} 
 set
     [保健指導区分] = case
@@ -83,7 +82,6 @@ from {table保健指導} ho
 left join [{table_共通}] mm on ho.[健診ID] = mm.[健診_健診データ番号]
 where [id] = @保健指導ID ;
 ";
-            string sql = q;
             sql = sql.Replace("{table保健指導}", dn.Tables保健指導.sql保健指導)
                 .Replace("{table_共通}", dn.Tables.sql共通);
             com.CommandText = sql;
@@ -95,7 +93,7 @@ where [id] = @保健指導ID ;
         {
             // Deletes children before parents: goals through their detail rows, then details,
             // early-termination rows, then the guidance row itself.
-            string q = @"
+            string sql = @"
 delete from 
     {table_保健指導目標}
 where
@@ -117,7 +115,6 @@ where
     [ID] = {id}
 ;
 ";
-            string sql = q;
             sql = sql.Replace("{table_保健指導}", dn.Tables保健指導.sql保健指導)
                 .Replace("{table_保健指導明細}", dn.Tables保健指導.sql保健指導明細)
                 .Replace("{table_保健指導目標}", dn.Tables保健指導.sql保健指導目標())

@@ -17,9 +17,8 @@ namespace Norrevo.Multimarker.Utils
       Assembly asm = Assembly.GetCallingAssembly( );
       // Null when the assembly has no AssemblyFileVersion attribute, and the cast is then followed
       // by a dereference of null.
-      var attr = Attribute.GetCustomAttribute( asm, typeof( AssemblyFileVersionAttribute ) );
-      var ver = ( AssemblyFileVersionAttribute ) attr;
-      return ver.Version;
+      var attr = ( AssemblyFileVersionAttribute ) Attribute.GetCustomAttribute( asm, typeof( AssemblyFileVersionAttribute ) );
+      return attr.Version;
     }
 
     /// <summary>
@@ -29,9 +28,8 @@ namespace Norrevo.Multimarker.Utils
     {
       // As with the version, the title is read from the direct caller's assembly.
       Assembly asm = Assembly.GetCallingAssembly( );
-      var attr = Attribute.GetCustomAttribute( asm, typeof( AssemblyTitleAttribute ) );
-      var ver = ( AssemblyTitleAttribute ) attr;
-      return ver.Title;
+      var attr = ( AssemblyTitleAttribute ) Attribute.GetCustomAttribute( asm, typeof( AssemblyTitleAttribute ) );
+      return attr.Title;
     }
 
     /// <summary>
@@ -41,9 +39,8 @@ namespace Norrevo.Multimarker.Utils
     {
       // As with the version, the description is read from the direct caller's assembly.
       Assembly asm = Assembly.GetCallingAssembly( );
-      var attr = Attribute.GetCustomAttribute( asm, typeof( AssemblyDescriptionAttribute ) );
-      var ver = ( AssemblyDescriptionAttribute ) attr;
-      return ver.Description;
+      var attr = ( AssemblyDescriptionAttribute ) Attribute.GetCustomAttribute( asm, typeof( AssemblyDescriptionAttribute ) );
+      return attr.Description;
     }
   }
 }
